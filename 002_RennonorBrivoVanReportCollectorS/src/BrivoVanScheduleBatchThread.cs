@@ -1,0 +1,90 @@
+using System;
+using System.Text;
+using System.Net;
+using System.Net.Sockets;
+using Rennonor.BrivoVan.ReportPlugInManagement.Tools;
+using Rennonor.BrivoVan.ReportPlugInManagement.Engine;
+using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
+using Rennonor.BrivoVan.ReportPlugInManagement.Event;
+namespace Rennonor.BrivoVan.ReportCollectorService
+{
+    /// <summary>
+    /// Sends one encrypted start command for a task's batch job to a remote scheduler over TCP and
+    /// reads one reply.
+    /// </summary>
+    public class BrivoVanScheduleBatchThread : AbstractThread
+    {
+        private bool _RunFlag;
+        private IPAddress _IpAddress;
+        private int _Port;
+        private long _TaskID;
+
+        public BrivoVanScheduleBatchThread(long taskID, int port, IPAddress ipAddress)
+        {
+            _TaskID = taskID;
+            _Port = port;
+            _IpAddress = ipAddress;
+        }
+
+        public bool RunFlag
+        {
+            get { return _RunFlag; }
+            set { _RunFlag = value; }
+        }
+
+        public override void run()
+        {
+            try
+            {
+                // The task is loaded when the thread runs, not when it is built, so the command
+                // carries the task's current ApplicationPara.
+                DataFactory df = DataFactory.CreateFactory();
+                TaskDAO taskDAO = df.GetTaskDAO();
+                Rennonor.BrivoVan.ReportPlugInManagement.DataEntity.Task task = taskDAO.GetTask(_TaskID);
+                string applicationPara = task.ApplicationPara;
+                Socket sc = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                IPEndPoint iep = new IPEndPoint(_IpAddress, _Port);
+                try
+                {
+                    sc.Connect(iep);
+                    string protocol = "<protocol-key>";
+                    string endFlag = "101  101  ";
+                    byte[] sData;
+                    byte[] rData = new byte[1024];
+
+                    byte[] key = System.Text.Encoding.ASCII.GetBytes(protocol);
+                    char action = System.Convert.ToChar(0x01);
+                    // The payload length travels as a single character, so ASCII encoding keeps it
+                    // correct only for lengths up to 127; for 300 the character becomes '?'.
+                    char l = System.Convert.ToChar(applicationPara.Length);
+                    // Message layout: endFlag, then the action byte 0x01, then the length
+                    // character, then the parameter text.
+                    string data = endFlag + action + l + applicationPara;
+                    sData = Crypt.EnCrypt(System.Text.Encoding.ASCII.GetBytes(data), key);
+                    sc.Send(sData);
+                    // Only one Receive is made, reading at most 1024 bytes, and the reply is not
+                    // parsed.
+                    int rCount = sc.Receive(rData);
+                }
+                catch (SocketException se)
+                {
+                    EventManage.WriteLog(EnumEventType.Debug, EnumEventSeverity.Error, "Rennonor.BrivoVan.ReportCollectorService.BrivoVanScheduleBatchThread.run()", se.Message + se.StackTrace);
+                    // The finally block still runs after this return, so the socket is shut down
+                    // and closed on a failed connect as well.
+                    return;
+                }
+                finally
+                {
+                    // Shutdown on a socket that never connected throws, and that exception reaches
+                    // the outer catch and is logged there.
+                    sc.Shutdown(SocketShutdown.Both);
+                    sc.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                EventManage.WriteLog(EnumEventType.Debug, EnumEventSeverity.Error, "Rennonor.BrivoVan.ReportCollectorService.BrivoVanScheduleBatchThread.run()", ex.Message + ex.StackTrace);
+            }
+        }
+    }
+}

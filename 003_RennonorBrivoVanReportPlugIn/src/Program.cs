@@ -1,0 +1,126 @@
+using System;
+using System.Windows.Forms;
+using Rennonor.BrivoVan.ReportPlugInManagement.Event;
+using Rennonor.BrivoVan.ReportPlugInManagement.Tools;
+
+namespace Rennonor.BrivoVan.ReportPlugIn
+{
+    static class Program
+    {
+        /// <summary>
+        /// 應用程式的主要進入點。
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            // Both calls must come before the first window is created.
+            // SetCompatibleTextRenderingDefault throws once any window exists.
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Console.WriteLine(args.Length);
+            try
+            {
+                if (args.Length > 0)
+                {
+                    Console.WriteLine(args.Length);
+                    // The first keyword that matches wins, so the order of these checks decides
+                    // which window opens.
+                    if (CheckArgs0(args, EnumCommandArgs.CollectorConfig))
+                    {
+                        Config.CollectorConfig c = new Rennonor.BrivoVan.ReportPlugIn.Config.CollectorConfig();
+                        Application.Run(c);
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.StartupCollector))
+                    {
+                        Run.StartupCollector d = new Rennonor.BrivoVan.ReportPlugIn.Run.StartupCollector();
+                        Application.Run(d);
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.CollectorReport))
+                    {
+                        Report.CollectorReport e = new Rennonor.BrivoVan.ReportPlugIn.Report.CollectorReport();
+                        Application.Run(e);
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.ScheduleManage))
+                    {
+                        Schedule.ScheduleList f = new Rennonor.BrivoVan.ReportPlugIn.Schedule.ScheduleList();
+                        Application.Run(f);
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.CPUUtilization))
+                    {
+                        Template.CPUUtilization g = new Rennonor.BrivoVan.ReportPlugIn.Template.CPUUtilization();
+                        Application.Run(g);
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.MemoryUtilization))
+                    {
+                        Template.MemoryUtilization h = new Rennonor.BrivoVan.ReportPlugIn.Template.MemoryUtilization();
+                        Application.Run(h);
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.PortUtilization))
+                    {
+                        Template.PortUtilization i = new Rennonor.BrivoVan.ReportPlugIn.Template.PortUtilization();
+                        Application.Run(i);
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.ScheduleConfig))
+                    {
+                        // Needs the keyword, a path and its parameters. With fewer than three
+                        // arguments no window opens and the process exits without any message.
+                        if (args.Length >= 3)
+                        {
+                            String AppPath = args[1];
+                            String AppPara = args[2];
+                            // When the path has no "/", LastIndexOf gives -1, so the whole path
+                            // becomes the name.
+                            String AppName = AppPath.Substring(AppPath.LastIndexOf("/") + 1);                            
+                            // The path argument is matched the same way as the first argument.
+                            // Anything other than BrivoVanScheduleBatch after its last "/" opens
+                            // nothing.
+                            if (CheckArgs(args[1], EnumCommandArgs.BrivoVanScheduleBatch))
+                            {
+                                Config.ScheduleConfig1 j = new Rennonor.BrivoVan.ReportPlugIn.Config.ScheduleConfig1();
+                                j.TaskType = EnumTaskType.BRIVOVAN;
+                                j.ApplicationName = AppName;
+                                j.ApplicationPath = AppPath;
+                                j.ApplicationPara = AppPara;
+                                Application.Run(j);
+                            }
+                        }
+                    }
+                    else if (CheckArgs0(args, EnumCommandArgs.Inventory))
+                    {
+                        Report.DeviceReport o = new Rennonor.BrivoVan.ReportPlugIn.Report.DeviceReport();
+                        Application.Run(o);
+                    }
+                    else
+                    {
+                        // An unknown keyword is written only to the console, so it is not visible
+                        // when the process has no console attached.
+                        Console.Write("Error command argument");
+                    }
+                }
+                else
+                {
+                    // With no arguments the default window opens.
+                    Application.Run(new Form1());
+                }
+            }
+            catch (Exception e)
+            {
+                // Any exception from a window, including one thrown after it was shown, ends the
+                // process. Only the message and stack trace go to the event log, at Informational
+                // severity.
+                EventManage.WriteLog(EnumEventType.Runtime, EnumEventSeverity.Informational, "Rennonor.BrivoVan.ReportPlugIn.Program.Main()", e.Message + e.StackTrace);
+            }
+        }
+        private static Boolean CheckArgs0(String[] args, EnumCommandArgs enumCommandArgs)
+        {
+            // Only the text after the last "/" is compared, so "/CollectorConfig" and
+            // "CollectorConfig" both match. The comparison ignores case because both sides are
+            // upper-cased.
+            return args[0].ToUpper().Substring(args[0].LastIndexOf("/") + 1).Equals(enumCommandArgs.ToString().ToUpper());
+        }
+        private static Boolean CheckArgs(String args, EnumCommandArgs enumCommandArgs)
+        {
+            return args.ToUpper().Substring(args.LastIndexOf("/") + 1).Equals(enumCommandArgs.ToString().ToUpper());
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rennonor.BrivoVan.ReportPlugInManagement.CollectorRun
+{
+    class Class1
+    {
+    }
+}

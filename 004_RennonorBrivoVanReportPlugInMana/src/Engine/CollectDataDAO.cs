@@ -1,0 +1,19 @@
+using System.Data;
+
+using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
+
+namespace Rennonor.BrivoVan.ReportPlugInManagement.Engine
+{
+	/// <summary>
+	/// ∂‘≥…‘±CollectData µƒ ˝æ›¥Ê»°¿‡ CollectDataDAO µƒ’™÷™÷ß≥÷°£
+	/// </summary>
+	public abstract class CollectDataDAO
+	{		
+		public abstract DataSet GetDataSet(string strWhere);				
+		public abstract void Add(CollectData collectData);
+		public abstract void Update(CollectData collectData);
+		public abstract void Delete(long id);
+
+		public abstract CollectData GetCollectData(long id);
+	}
+}

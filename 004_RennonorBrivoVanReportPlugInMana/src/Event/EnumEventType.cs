@@ -1,0 +1,36 @@
+using System;
+
+namespace Rennonor.BrivoVan.ReportPlugInManagement.Event
+{
+	/// <summary>
+	///事件类型
+	/// </summary>
+	public enum EnumEventType
+	{
+
+		/// <summary>
+		/// 参数空异常
+		/// </summary>
+		NullArgument = 0,
+
+		/// <summary>
+		/// 参数错误异常
+		/// </summary>
+		ErrorArgument,
+
+		/// <summary>
+		/// 异常
+		/// </summary>
+		Exception,
+
+		/// <summary>
+		/// IndexOutOfRange异常
+		/// </summary>
+		IndexOutOfRangeException,
+
+		/// <summary>
+		/// 提示，如登陆成功后记录登陆日志
+		/// </summary>
+		Information = 10,
+	}
+}

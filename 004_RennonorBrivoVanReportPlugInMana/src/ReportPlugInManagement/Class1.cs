@@ -1,0 +1,9 @@
+namespace ReportPlugInManagement
+{
+    public class Class1
+    {
+        public Class1()
+        {
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
+
+namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
+{
+	/// <summary>
+	/// TaskManage ÕÍ≥…»ŒŒÒµƒµ˜∂»π‹¿Ì°£
+	/// </summary>
+	public class ScheduleManage
+	{	
+		public static DateTime GetNextRunDate(Schedule schedule,DateTime lastRunTime)
+		{
+			DateTime nextRunDate=System.DateTime.Now;
+			if(schedule.ScheduleType==0)
+			{
+				string strNextRunTime=schedule.ScheduleStartDate.ToShortDateString() + " " + schedule.ScheduleTime;
+				return Convert.ToDateTime(strNextRunTime);
+			}
+			if(schedule.ScheduleType==1)
+			{
+				if(lastRunTime!=Constant.TaskStartTimeInial)
+				{
+					nextRunDate=lastRunTime.AddDays(schedule.ScheduleInterval);
+				}
+				else
+				{
+					string strStartTime=schedule.ScheduleTime;
+					DateTime dtStartTime=Convert.ToDateTime(System.DateTime.Now.ToShortDateString()+ " " +strStartTime);
+					if(dtStartTime>DateTime.Now)
+					{
+						nextRunDate=dtStartTime;
+					}
+					else
+					{
+						nextRunDate=dtStartTime.AddDays(1);
+					}
+				}
+			}
+			if(schedule.ScheduleType==2)
+			{
+				DateTime dtCalculateTime = DateTime.Now;
+				DateTime dtInitialValue = Constant.TaskStartTimeInial;
+
+				if(lastRunTime!=Constant.TaskStartTimeInial)
+				{
+					dtCalculateTime = lastRunTime.AddDays(1);
+				}
+				else
+				{
+					string strStartTime=schedule.ScheduleTime;
+					DateTime dtStartTime=Convert.ToDateTime(System.DateTime.Now.ToShortDateString()+ " " +strStartTime);
+					if(dtStartTime>DateTime.Now)
+					{
+						dtCalculateTime=dtStartTime;
+					}
+					else
+					{
+						dtCalculateTime=dtStartTime.AddDays(1);
+					}
+				}
+				DateTime dtCandidate=dtCalculateTime;
+				string strWeek="";
+				int index=0;
+				while(index<schedule.ScheduleInterval*7)
+				{
+					dtCandidate=dtCalculateTime.AddDays(index);
+					strWeek=dtCandidate.DayOfWeek.ToString();
+					if(schedule.ValidUnit.IndexOf(strWeek)>=0)
+					{
+						nextRunDate=dtCandidate;
+						break ;
+					}
+					index=index+1;
+				}
+			}
+
+			if(nextRunDate<DateTime.Now)
+			{
+				nextRunDate= GetNextRunDate(schedule,nextRunDate);
+			}	
+
+			return nextRunDate;
+		}
+	}
+}
