@@ -159,7 +159,7 @@ namespace MakeMSSQLDB
         public static string ExeCommand(string commandText)
         {
             Process p = new Process();
-            p.StartInfo.FileName = "cmd.exe ";
+            p.StartInfo.FileName = "cmd.exe";
             p.StartInfo.UseShellExecute = false;
             p.StartInfo.RedirectStandardInput = true;
             p.StartInfo.RedirectStandardOutput = true;
