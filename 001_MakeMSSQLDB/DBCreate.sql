@@ -174,10 +174,11 @@ delete from Collector where CollectorID = @CollectorID;
 delete from CollectorGroup where CollectorGroupID = @CollectorGroupID;
 GO
 -- SNMP GET commands of the collector templates: OIDType 1, Meaning the template's module name.
--- The OIDs come from UCD-SNMP-MIB, HOST-RESOURCES-MIB and IF-MIB (PortUtilization appends the port).
-INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.11.9.0', 1, 'DGS34,DGS36,DGS3100', 'CPUUtilization', 1, 1, 1, 0);
-INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.11.10.0', 1, 'DGS34,DGS36,DGS3100', 'CPUUtilization', 1, 1, 1, 0);
-INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.11.11.0', 1, 'DGS34,DGS36,DGS3100', 'CPUUtilization', 1, 1, 1, 0);
+-- The OIDs come from UCD-SNMP-MIB (load averages, raw user CPU, memory), HOST-RESOURCES-MIB and IF-MIB
+-- (octet counters, to which PortUtilization appends the port).
+INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.10.1.5.1', 1, 'DGS34,DGS36,DGS3100', 'CPUUtilization', 1, 1, 1, 0);
+INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.10.1.5.2', 1, 'DGS34,DGS36,DGS3100', 'CPUUtilization', 1, 1, 1, 0);
+INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.11.50.0', 1, 'DGS34,DGS36,DGS3100', 'CPUUtilization', 1, 1, 1, 0);
 INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.2.1.25.2.2.0', 1, 'DGS34,DGS36,DGS3100', 'MemoryUtilization', 1, 0, 1, 1);
 INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.4.5.0', 1, 'DGS34,DGS36,DGS3100', 'MemoryUtilization', 1, 0, 1, 1);
 INSERT INTO CollectOIDInfomation (OID, OIDType, RelateDeviceType, Meaning, IfDevice, IfPercent, IfPublic, IfAbsolute) VALUES ('1.3.6.1.4.1.2021.4.6.0', 1, 'DGS34,DGS36,DGS3100', 'MemoryUtilization', 1, 0, 1, 1);

@@ -43,7 +43,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 			catch(Exception e)
 			{
 				EventManage.WriteLog(EnumEventType.EventTypeSoftware,
-					EnumEventSeverity.EventSeverityError,
+					EnumEventSeverity.Error,
 					"Rennonor.BrivoVan.ReportCollectorService.BrivoVanScheduleBatchTask.Work()",
 					e.Message+e.StackTrace);
 			}

@@ -38,7 +38,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 			catch(Exception e)
 			{
 				EventManage.WriteLog(EnumEventType.EventTypeSoftware,
-					EnumEventSeverity.EventSeverityError,
+					EnumEventSeverity.Error,
 					"Rennonor.BrivoVan.ReportCollectorService.BrivoVanScheduleBatchUpdateThread.Work()",
 					e.Message+e.StackTrace);
 			}

@@ -149,10 +149,10 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                             DataEntity.Task task = taskDAO.GetTask(taskID);
                             DataEntity.Schedule schedule = scheduleDAO.GetSchedule(scheduleID);
 
-                            if (task.TaskType == (int)EnumTaskType.Collector)                       
+                            if (task.TaskType == (int)EnumTaskType.CollectorTask)                       
                             {   //采集任务
 
-                                if (schedule.ScheduleType == (int)EnumScheduleType.Single)                       
+                                if (schedule.ScheduleType == (int)EnumScheduleType.Once)                       
                                 {   //单次执行 
                                     // Single run: starts once. Stamping TaskStartDate means later
                                     // passes no longer match this branch.
@@ -160,7 +160,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                                            && task.TaskNextRunDate <= DateTime.Now)
                                     {
                                         task.TaskStartDate = DateTime.Now;
-                                        task.TaskStatus = (int)EnumTaskStatus.ReadyRun;
+                                        task.TaskStatus = (int)EnumTaskStatus.Running;
                                         taskDAO.Update(task);
                                         flagIsRun = true;
                                     }
@@ -208,7 +208,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                                         task.TaskStartDate = task.TaskNextRunDate;
                                         task.TaskNextRunDate = dt;
 
-                                        task.TaskStatus = (int)EnumTaskStatus.ReadyRun;
+                                        task.TaskStatus = (int)EnumTaskStatus.Running;
                                         taskDAO.Update(task);
                                         flagIsRun = true;
                                     }
@@ -233,13 +233,13 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                             {   //定制报告调度
                                 // Batch tasks have no re-run window. A started single batch is not
                                 // restarted after a service restart.
-                                if (schedule.ScheduleType == (int)EnumScheduleType.Single)
+                                if (schedule.ScheduleType == (int)EnumScheduleType.Once)
                                 {   //单次执行 
                                     if (task.TaskStartDate == Constant.TaskStartTimeInial
                                            && task.TaskNextRunDate <= DateTime.Now)
                                     {
                                         task.TaskStartDate = DateTime.Now;
-                                        task.TaskStatus = (int)EnumTaskStatus.ReadyRun;
+                                        task.TaskStatus = (int)EnumTaskStatus.Running;
                                         taskDAO.Update(task);
                                         flagIsRun = true;
                                     }
@@ -271,7 +271,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                                         task.TaskStartDate = task.TaskNextRunDate;
                                         task.TaskNextRunDate = dt;
 
-                                        task.TaskStatus = (int)EnumTaskStatus.ReadyRun;
+                                        task.TaskStatus = (int)EnumTaskStatus.Running;
                                         taskDAO.Update(task);
                                         flagIsRun = true;
                                     }
@@ -289,7 +289,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
                                 switch (task.TaskType)
                                 {
-                                    case (int)EnumTaskType.Collector:
+                                    case (int)EnumTaskType.CollectorTask:
                                         JobTask = new CollectorTask();
                                         break;
                                     case (int)EnumTaskType.BrivoVanScheduleBatch:
@@ -325,7 +325,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 {
                     // A listed task is only stopped and removed once its database row has status
                     // Complete.
-                    DataSet dsNew = taskDAO.GetDataSet(" TaskStatus = " + (int)EnumTaskStatus.Complete);
+                    DataSet dsNew = taskDAO.GetDataSet(" TaskStatus = " + (int)EnumTaskStatus.Stop);
                     DataTable dtNewAllTask = dsNew.Tables[0];
                     // IDs are collected first because removing from the Hashtable inside the
                     // foreach would invalidate the enumerator.

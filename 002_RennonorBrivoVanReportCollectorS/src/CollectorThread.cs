@@ -5,7 +5,6 @@ using Rennonor.BrivoVan.ReportPlugInManagement.Engine;
 using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 using System.Collections;
 using Rennonor.BrivoVan.ReportPlugInManagement.Event;
-using Rennonor.BrivoVan.ReportPlugInManagement.EntityRelation;
 using Rennonor.BrivoVan.ReportPlugInManagement.Cache;
 namespace Rennonor.BrivoVan.ReportCollectorService
 {
@@ -56,7 +55,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 TaskDAO tDao = df.GetTaskDAO();
                 ReportPlugInManagement.DataEntity.Task task = tDao.GetTask(_TaskID);
                 startTime = task.TaskStartDate;
-                DataTable deviceTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(SystemCacheKey.DeviceTable);
+                DataTable deviceTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(SystemCacheKey.Interface1Key);
                 DataRow[] drrs = deviceTable.Select("DeviceID = " + _Collector.DeviceID);
                 if (drrs.Length > 0)
                 {
@@ -78,7 +77,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 CollectOIDThresholdDAO cDao = df.GetCollectOIDThresholdDAO();
                 DataSet ds = cDao.GetDataSet("CollectorID = " + _Collector.CollectorID);
                 int dsCount = ds.Tables[0].Rows.Count;
-                DataTable oidTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(ReportPlugInManagement.Cache.SystemCacheKey.OIDTable);
+                DataTable oidTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(ReportPlugInManagement.Cache.SystemCacheKey.CollectOIDInfomationKey);
                 for (int i = 0; i < dsCount; i++)
                 {
                     long oidID = System.Convert.ToInt64(ds.Tables[0].Rows[i]["OIDID"]);
@@ -172,7 +171,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                             else
                             {
 
-                                DataTable tempTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(SystemCacheKey.OIDTable);
+                                DataTable tempTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(SystemCacheKey.CollectOIDInfomationKey);
                                 for (int i = 0; i < result.Pdu.VbList.Count; i++)
                                 {
                                     Rennonor.BrivoVan.ReportPlugInManagement.DataEntity.CollectData cd = new ReportPlugInManagement.DataEntity.CollectData();

@@ -25,5 +25,10 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Event
 		/// 严重
 		/// </summary>
 		Critical,
+
+		/// <summary>
+		/// 错误
+		/// </summary>
+		Error,
 	}
 }

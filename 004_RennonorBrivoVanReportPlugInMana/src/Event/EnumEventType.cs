@@ -32,5 +32,20 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Event
 		/// 提示，如登陆成功后记录登陆日志
 		/// </summary>
 		Information = 10,
+
+		/// <summary>
+		/// 调试，程序运行中捕获的异常
+		/// </summary>
+		Debug,
+
+		/// <summary>
+		/// 业务日志
+		/// </summary>
+		BusinessLog,
+
+		/// <summary>
+		/// 软件，与外部程序通信的错误
+		/// </summary>
+		EventTypeSoftware,
 	}
 }
