@@ -13,6 +13,17 @@ using Xunit;
 
 namespace ReportPlugIn.Tests
 {
+    /// <summary>The service as mono-service starts it, with OnStart's first pass; Stop also ends its timer.</summary>
+    internal class StartedService : CollectorService
+    {
+        public StartedService() { OnStart(new string[0]); }
+        public void Pass() { Call("Work"); }
+        public Hashtable Running { get { return (Hashtable)Field("serviceTaskList"); } }
+        public new void Stop() { OnStop(); ((System.Timers.Timer)Field("timer1")).Stop(); }
+        private void Call(string method) { typeof(CollectorService).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null); }
+        private object Field(string name) { return typeof(CollectorService).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this); }
+    }
+
     /// <summary>
     /// The collector service's passes against the SQL Server stand-in and snmpd on 127.0.0.1:161.
     /// </summary>
@@ -21,15 +32,6 @@ namespace ReportPlugIn.Tests
     {
         private readonly DataFactory factory = DataFactory.CreateFactory();
         public CollectorServiceTests(DatabaseFixture database) { }
-
-        /// <summary>The service as mono-service starts it, with OnStart's first pass.</summary>
-        private class StartedService : CollectorService
-        {
-            public StartedService() { OnStart(new string[0]); }
-            public void Pass() { typeof(CollectorService).GetMethod("Work", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null); }
-            public Hashtable Running { get { return (Hashtable)typeof(CollectorService).GetField("serviceTaskList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this); } }
-            public void Stop() { OnStop(); Dispose(); }
-        }
 
         [Fact]
         public void OnceOnlyTaskPollsUntilItsDurationEndsThenIsDropped()
