@@ -77,7 +77,7 @@ namespace Rennonor.BrivoVan.ReportPlugIn
                             if (CheckArgs(args[1], EnumCommandArgs.BrivoVanScheduleBatch))
                             {
                                 Config.ScheduleConfig1 j = new Rennonor.BrivoVan.ReportPlugIn.Config.ScheduleConfig1();
-                                j.TaskType = EnumTaskType.BRIVOVAN;
+                                j.TaskType = EnumTaskType.BrivoVanScheduleBatch;
                                 j.ApplicationName = AppName;
                                 j.ApplicationPath = AppPath;
                                 j.ApplicationPara = AppPara;
@@ -106,9 +106,9 @@ namespace Rennonor.BrivoVan.ReportPlugIn
             catch (Exception e)
             {
                 // Any exception from a window, including one thrown after it was shown, ends the
-                // process. Only the message and stack trace go to the event log, at Informational
+                // process. Only the message and stack trace go to the event log, at Information
                 // severity.
-                EventManage.WriteLog(EnumEventType.Runtime, EnumEventSeverity.Informational, "Rennonor.BrivoVan.ReportPlugIn.Program.Main()", e.Message + e.StackTrace);
+                EventManage.WriteLog(EnumEventType.Runtime, EnumEventSeverity.Information, "Rennonor.BrivoVan.ReportPlugIn.Program.Main()", e.Message + e.StackTrace);
             }
         }
         private static Boolean CheckArgs0(String[] args, EnumCommandArgs enumCommandArgs)

@@ -23,11 +23,16 @@ namespace Rennonor.BrivoVan.ReportPlugIn.Template
         private Label label8;
         private Label label9;
         private Panel panel1;
-        private Panel panel2;
+        protected Panel panel2;
         private TextBox txtCollectorName;
         private TextBox txtDeviceIP;
         private TextBox txtDuration;
         private TextBox txtInterval;
+        /// <summary>
+        /// The module whose SNMP commands the collector polls; the memory and port templates set
+        /// their own.
+        /// </summary>
+        protected EnumReportModuleType reportModuleType = EnumReportModuleType.CPUUtilization;
 
         public CPUUtilization()
         {
@@ -100,6 +105,10 @@ namespace Rennonor.BrivoVan.ReportPlugIn.Template
                 MessageBox.Show("please input the Interval with number!");
                 return false;
             }
+            if (!this.CheckPorts(collector))
+            {
+                return false;
+            }
             if (this.txtDeviceIP.Text.Trim().Length == 0)
             {
                 MessageBox.Show("please input the Device IP!");
@@ -129,10 +138,10 @@ namespace Rennonor.BrivoVan.ReportPlugIn.Template
             }
             collector.DeviceID = deviceID;
             Device device = deviceDAO.GetDevice(collector.DeviceID);
-            oidList = CommonTool.GetOIDList(device, EnumReportModuleType.CPUUtilization);
+            oidList = CommonTool.GetOIDList(device, this.reportModuleType);
             if ((oidList == null) || (oidList.Length == 0))
             {
-                MessageBox.Show("false Configuration of CPUUtilization OID!");
+                MessageBox.Show("false Configuration of " + this.reportModuleType + " OID!");
                 return false;
             }
             Submap submap = submapDAO.GetSubmap(device.SubmapID);
@@ -141,6 +150,15 @@ namespace Rennonor.BrivoVan.ReportPlugIn.Template
             collectorGroup.DomainID = this.getIndexParentSubmapID(device.SubmapID, submap.Parentmapid);
             collectorGroup.IfSave = 1;
             collectorGroup.IPAddress = CommonTool.GetLocalIP();
+            return true;
+        }
+
+        /// <summary>
+        /// Fills the collector's ports to poll. The CPU and memory templates poll none, so PortID
+        /// stays empty.
+        /// </summary>
+        protected virtual bool CheckPorts(Collector collector)
+        {
             return true;
         }
 

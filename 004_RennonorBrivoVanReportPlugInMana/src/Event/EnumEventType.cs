@@ -47,5 +47,10 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Event
 		/// 软件，与外部程序通信的错误
 		/// </summary>
 		EventTypeSoftware,
+
+		/// <summary>
+		/// 运行时，程序运行中未处理的异常
+		/// </summary>
+		Runtime,
 	}
 }

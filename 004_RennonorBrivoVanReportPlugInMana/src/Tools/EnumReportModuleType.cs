@@ -28,6 +28,11 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
 		/// <summary>
 		/// 端口利用率统计
 		/// </summary>
-		PortUtilization = 4
+		PortUtilization = 4,
+
+		/// <summary>
+		/// CPU利用率，与CollectOIDInfomation.Meaning相同
+		/// </summary>
+		CPUUtilization = 5
 	}
 }
