@@ -37,7 +37,7 @@ namespace Rennonor.BrivoVan.ReportPlugIn
             DataGridView grid = new DataGridView();
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;
-            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.DisplayedCells;
+            grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
             grid.Dock = dock;
             grid.MultiSelect = false;
             grid.Name = name;

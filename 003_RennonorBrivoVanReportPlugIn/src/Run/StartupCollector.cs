@@ -52,7 +52,6 @@ namespace Rennonor.BrivoVan.ReportPlugIn.Run
             task.TaskCreateDate = now;
             task.TaskStatus = (int)EnumTaskStatus.Initial;
             factory.GetTaskDAO().Add(task);
-            MessageBox.Show("the Collector starts on the next pass of the collector service.");
         }
 
         private void StartupCollector_Shown(object sender, EventArgs e)
