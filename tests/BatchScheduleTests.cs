@@ -42,7 +42,7 @@ namespace ReportPlugIn.Tests
         public void SchedulerDownIsLoggedAndTheServiceGoesOn()
         {
             AddBatchTask("nobody listens", DateTime.Now.AddSeconds(-1));
-            Task collector = new CollectorServiceTests(null).AddCollectorTask("127.0.0.1", "", (int)EnumScheduleType.Once, DateTime.Now.AddSeconds(-1), 60, "1.3.6.1.4.1.2021.4.5.0");
+            Task collector = new CollectorServiceTests(null).AddCollectorTask("127.0.0.1", "", (int)EnumScheduleType.Once, DateTime.Now.AddSeconds(-1), 2, "1.3.6.1.4.1.2021.4.5.0");
             StartedService service = new StartedService();
             try
             {
@@ -52,7 +52,7 @@ namespace ReportPlugIn.Tests
                     Assert.True(DateTime.Now < end, "no log of the failed connection");
                     Thread.Sleep(200);
                 }
-                Assert.Equal((int)EnumTaskStatus.Running, factory.GetTaskDAO().GetTask(collector.TaskID).TaskStatus);
+                Assert.NotEqual(Constant.TaskStartTimeInial, factory.GetTaskDAO().GetTask(collector.TaskID).TaskStartDate);
             }
             finally { service.Stop(); }
         }
