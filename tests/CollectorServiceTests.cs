@@ -74,7 +74,7 @@ namespace ReportPlugIn.Tests
         [Fact]
         public void DailyTaskGetsItsNextRunDateAndRunsOnceWhenDue()
         {
-            Task task = AddCollectorTask("127.0.0.1", "", (int)EnumScheduleType.Day, Constant.TaskStartTimeInial, 60, "1.3.6.1.4.1.2021.4.5.0");
+            Task task = AddCollectorTask("127.0.0.1", "", (int)EnumScheduleType.Day, Constant.TaskStartTimeInial, 1, "1.3.6.1.4.1.2021.4.5.0");
             StartedService service = new StartedService();
             try
             {
