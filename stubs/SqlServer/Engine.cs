@@ -12,7 +12,7 @@ namespace SqlServerStandIn
 {
     class Engine
     {
-        public enum SqlType { BigInt, Int, SmallInt, TinyInt, Bit, Float, DateTime, NVarChar }
+        public enum SqlType { BigInt, Int, SmallInt, Bit, Float, DateTime, NVarChar }
 
         public class Column { public string Name; public SqlType Type; }
 
@@ -128,7 +128,6 @@ namespace SqlServerStandIn
             sql = Regex.Replace(sql, @"\[?dbo\]?\.", "", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"^(\s*delete)\s+(?!from\b)", "$1 from ", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"@@identity", "last_insert_rowid()", RegexOptions.IgnoreCase);
-            sql = Regex.Replace(sql, @"getdate\(\)", "strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"(?<![\w'])N'", "'");
             return sql;
         }
@@ -231,10 +230,9 @@ namespace SqlServerStandIn
                 case "bigint": case "integer": return SqlType.BigInt;
                 case "int": return SqlType.Int;
                 case "smallint": return SqlType.SmallInt;
-                case "tinyint": return SqlType.TinyInt;
                 case "bit": return SqlType.Bit;
-                case "float": case "real": case "decimal": case "numeric": case "money": return SqlType.Float;
-                case "datetime": case "smalldatetime": case "date": return SqlType.DateTime;
+                case "float": case "real": return SqlType.Float;
+                case "datetime": return SqlType.DateTime;
                 default: return SqlType.NVarChar;
             }
         }
@@ -243,14 +241,10 @@ namespace SqlServerStandIn
         {
             switch (tds)
             {
-                case 0x26: return length == 8 ? SqlType.BigInt : length == 4 ? SqlType.Int : length == 2 ? SqlType.SmallInt : SqlType.TinyInt;
-                case 0x7F: return SqlType.BigInt;
-                case 0x38: return SqlType.Int;
-                case 0x34: return SqlType.SmallInt;
-                case 0x30: return SqlType.TinyInt;
-                case 0x68: case 0x32: return SqlType.Bit;
-                case 0x6D: case 0x3E: case 0x6A: case 0x6C: case 0x6E: return SqlType.Float;
-                case 0x6F: case 0x3D: return SqlType.DateTime;
+                case 0x26: return length == 8 ? SqlType.BigInt : length == 4 ? SqlType.Int : SqlType.SmallInt;
+                case 0x68: return SqlType.Bit;
+                case 0x6D: return SqlType.Float;
+                case 0x6F: return SqlType.DateTime;
                 default: return SqlType.NVarChar;
             }
         }
@@ -271,7 +265,6 @@ namespace SqlServerStandIn
         public static string ToText(object value)
         {
             if (value is DateTime) return ((DateTime)value).ToString(DateFormat, CultureInfo.InvariantCulture);
-            if (value is byte[]) return Encoding.UTF8.GetString((byte[])value);
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }

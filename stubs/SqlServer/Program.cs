@@ -69,7 +69,6 @@ namespace SqlServerStandIn
                         case 0x01: Batch(payload); break;
                         case 0x03: Rpc(payload); break;
                         case 0x06: Send(new TokenWriter().Done(0xFD, 0x20, 0)); break;
-                        case 0x0E: Send(new TokenWriter().Done(0xFD, 0, 0)); break;
                         default: throw new IOException("unexpected TDS packet type " + type);
                     }
                 }
@@ -280,37 +279,17 @@ namespace SqlServerStandIn
             v.TdsType = type;
             switch (type)
             {
-                case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24:
+                case 0x26: case 0x68: case 0x6D: case 0x6F:
                     {
                         v.Length = Byte();
                         int n = Byte();
                         v.Value = n == 0 ? null : Fixed(type, Take(n));
                         return;
                     }
-                case 0x30: v.Value = (long)Byte(); return;
-                case 0x32: v.Value = Byte() != 0; return;
-                case 0x34: v.Value = (long)BitConverter.ToInt16(Take(2), 0); return;
-                case 0x38: v.Value = (long)Int(); return;
-                case 0x7F: v.Value = BitConverter.ToInt64(Take(8), 0); return;
-                case 0x3E: v.Value = BitConverter.ToDouble(Take(8), 0); return;
-                case 0x3D: v.Value = Fixed(0x6F, Take(8)); return;
-                case 0x6A: case 0x6C:
-                    {
-                        v.Length = Byte(); byte precision = Byte(); byte scale = Byte();
-                        int n = Byte();
-                        if (n == 0) { v.Value = null; return; }
-                        byte[] b = Take(n);
-                        decimal d = 0;
-                        for (int i = n - 1; i >= 1; i--) d = d * 256 + b[i];
-                        for (int i = 0; i < scale; i++) d /= 10;
-                        v.Value = (double)(b[0] == 1 ? d : -d);
-                        return;
-                    }
-                case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
+                case 0xA7: case 0xAF: case 0xE7: case 0xEF:
                     {
                         int max = UShort();
-                        bool text = type != 0xA5 && type != 0xAD;
-                        if (text) Take(5);
+                        Take(5);
                         v.Length = max;
                         byte[] bytes;
                         if (max == 0xFFFF) bytes = Plp();
@@ -319,15 +298,8 @@ namespace SqlServerStandIn
                             int n = UShort();
                             bytes = n == 0xFFFF ? null : Take(n);
                         }
-                        v.Value = bytes == null ? null : !text ? (object)bytes
+                        v.Value = bytes == null ? null
                             : (type == 0xE7 || type == 0xEF) ? Encoding.Unicode.GetString(bytes) : Encoding.GetEncoding(1252).GetString(bytes);
-                        return;
-                    }
-                case 0x23: case 0x63:
-                    {
-                        Int(); Take(5);
-                        int n = Int();
-                        v.Value = n == -1 ? null : type == 0x63 ? Encoding.Unicode.GetString(Take(n)) : (object)Encoding.GetEncoding(1252).GetString(Take(n));
                         return;
                     }
                 default:
@@ -352,18 +324,11 @@ namespace SqlServerStandIn
         {
             switch (type)
             {
-                case 0x26:
-                    return b.Length == 1 ? b[0] : b.Length == 2 ? BitConverter.ToInt16(b, 0) : b.Length == 4 ? BitConverter.ToInt32(b, 0) : BitConverter.ToInt64(b, 0);
+                case 0x26: return b.Length == 2 ? BitConverter.ToInt16(b, 0) : b.Length == 4 ? BitConverter.ToInt32(b, 0) : BitConverter.ToInt64(b, 0);
                 case 0x68: return b[0] != 0;
-                case 0x6D: return b.Length == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
-                case 0x6F:
-                    if (b.Length == 4)
-                        return new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2));
+                case 0x6D: return BitConverter.ToDouble(b, 0);
+                default:
                     return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) * 10 / 3.0));
-                case 0x6E:
-                    long money = b.Length == 4 ? BitConverter.ToInt32(b, 0) : ((long)BitConverter.ToInt32(b, 0) << 32) | BitConverter.ToUInt32(b, 4);
-                    return money / 10000.0;
-                default: return new Guid(b);
             }
         }
     }
@@ -406,7 +371,6 @@ namespace SqlServerStandIn
                 case Engine.SqlType.BigInt: Byte(0x26); Byte(8); break;
                 case Engine.SqlType.Int: Byte(0x26); Byte(4); break;
                 case Engine.SqlType.SmallInt: Byte(0x26); Byte(2); break;
-                case Engine.SqlType.TinyInt: Byte(0x26); Byte(1); break;
                 case Engine.SqlType.Bit: Byte(0x68); Byte(1); break;
                 case Engine.SqlType.Float: Byte(0x6D); Byte(8); break;
                 case Engine.SqlType.DateTime: Byte(0x6F); Byte(8); break;
@@ -436,9 +400,9 @@ namespace SqlServerStandIn
             bool isNull = value == null || value is DBNull;
             switch (type)
             {
-                case Engine.SqlType.BigInt: case Engine.SqlType.Int: case Engine.SqlType.SmallInt: case Engine.SqlType.TinyInt:
+                case Engine.SqlType.BigInt: case Engine.SqlType.Int: case Engine.SqlType.SmallInt:
                     {
-                        int size = type == Engine.SqlType.BigInt ? 8 : type == Engine.SqlType.Int ? 4 : type == Engine.SqlType.SmallInt ? 2 : 1;
+                        int size = type == Engine.SqlType.BigInt ? 8 : type == Engine.SqlType.Int ? 4 : 2;
                         if (isNull) { Byte(0); return; }
                         Byte((byte)size);
                         byte[] b = BitConverter.GetBytes(Engine.ToLong(value));
