@@ -13,13 +13,14 @@ using Xunit;
 
 namespace ReportPlugIn.Tests
 {
-    /// <summary>The service as mono-service starts it, with OnStart's first pass; Stop also ends its timer.</summary>
+    /// <summary>The service as mono-service starts and stops it, with OnStart's first pass.</summary>
     internal class StartedService : CollectorService
     {
         public StartedService() { OnStart(new string[0]); }
         public void Pass() { Call("Work"); }
         public Hashtable Running { get { return (Hashtable)Field("serviceTaskList"); } }
-        public new void Stop() { OnStop(); ((System.Timers.Timer)Field("timer1")).Stop(); }
+        public System.Timers.Timer Timer { get { return (System.Timers.Timer)Field("timer1"); } }
+        public new void Stop() { OnStop(); }
         private void Call(string method) { typeof(CollectorService).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null); }
         private object Field(string name) { return typeof(CollectorService).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this); }
     }
@@ -110,6 +111,19 @@ namespace ReportPlugIn.Tests
                 Assert.NotEmpty(factory.GetSystemEventLogDAO().GetDataSet("EventModule like '%CollectorThread.run()%'").Tables[0].Rows);
             }
             finally { service.Stop(); }
+        }
+
+        [Fact]
+        public void StopEndsThePassesSoATaskDueNowIsNotStarted()
+        {
+            StartedService service = new StartedService();
+            service.Timer.Interval = 100;
+            service.Stop();
+
+            Task task = AddCollectorTask("127.0.0.1", "", (int)EnumScheduleType.Once, DateTime.Now.AddSeconds(-1), 1, "1.3.6.1.4.1.2021.4.5.0");
+            Thread.Sleep(1000);
+            Assert.Equal((int)EnumTaskStatus.Initial, factory.GetTaskDAO().GetTask(task.TaskID).TaskStatus);
+            Assert.Empty(factory.GetCollectDataDAO().GetDataSet("CollectorID = " + CollectorOf(task)).Tables[0].Rows);
         }
 
         private long CollectorOf(Task task)

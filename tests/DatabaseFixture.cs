@@ -28,9 +28,11 @@ namespace ReportPlugIn.Tests
             FirstRun = MakeDatabase();
         }
 
-        public string MakeDatabase()
+        public string MakeDatabase() { return MakeDatabase("-S:127.0.0.1," + Port + " -D:Dvision3 -U:dvision -P:test"); }
+
+        public string MakeDatabase(string arguments)
         {
-            Process p = Start("mono", "\"" + Path.Combine(Output, "MakeMSSQLDB.exe") + "\" -S:127.0.0.1," + Port + " -D:Dvision3 -U:dvision -P:test", WorkFolder);
+            Process p = Start("mono", "\"" + Path.Combine(Output, "MakeMSSQLDB.exe") + "\" " + arguments, WorkFolder);
             string printed = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             return printed;

@@ -19,6 +19,9 @@ namespace ReportPlugIn.Tests
             Assert.True(JudgeReportPlugin.JudgeReportDatabase());
 
             Assert.Equal("another application has changed the database;", database.MakeDatabase());
+
+            // Another count of arguments keeps the default localhost command and ends as usual.
+            Assert.Matches("Database creat(es successful|ion failed)!$", database.MakeDatabase("-S:127.0.0.1"));
         }
     }
 }

@@ -23,8 +23,13 @@ namespace MakeMSSQLDB
             // Each argument has a three-character prefix before its value, in the order server,
             // database, user, password. With any other count, the default Windows-authenticated
             // localhost command is kept.
+            string strConnection = "Server=localhost;Database=Dvision3;Integrated Security=SSPI;";
             if (args.Length == 4)
             {
+                strConnection = "Server=" + args[0].Substring(3)
+                       + ";Database=" + args[1].Substring(3)
+                 + ";User ID=" + args[2].Substring(3)
+                 + ";Password=" + args[3].Substring(3) + ";";
                 execString = "osql.exe   -U" + QuoteArgument(args[2].Substring(3))
                     + " -P" + QuoteArgument(args[3].Substring(3))
               + " /S" + QuoteArgument(args[0].Substring(3))
@@ -69,10 +74,6 @@ namespace MakeMSSQLDB
                     xmlDocumet1.Save("ReportCollectorService.exe.config");
                 } 
             }
-            string strConnection = "Server=" + args[0].Substring(3)
-                   + ";Database=" + args[1].Substring(3)
-             + ";User ID=" + args[2].Substring(3)
-             + ";Password=" + args[3].Substring(3) + ";";
 
 
             // Creation is skipped when the Collector table can already be queried, so existing

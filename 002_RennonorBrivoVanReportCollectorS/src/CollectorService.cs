@@ -370,6 +370,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
         {
             // Set first, so the next Work pass discards the list even if a Stop call below throws.
             flagStop = true;
+            timer1.Stop();
             if (this.serviceTaskList != null && this.serviceTaskList.Count > 0)
             {
                 foreach (DictionaryEntry de in this.serviceTaskList)
