@@ -25,6 +25,12 @@ namespace ReportPlugIn.Tests
             Task task = AddBatchTask("report=weekly", DateTime.Now.AddMinutes(1));
             string message = Exchange(port => new BrivoVanScheduleBatchThread(task.TaskID, port, IPAddress.Loopback).run(), "<protocol-key>");
             Assert.Equal("101  101  \u0001" + (char)13 + "report=weekly", message);
+
+            // A parameter longer than 127 characters keeps its length character.
+            string longParameters = "report=" + new string('x', 143);
+            task = AddBatchTask(longParameters, DateTime.Now.AddMinutes(1));
+            message = Exchange(port => new BrivoVanScheduleBatchThread(task.TaskID, port, IPAddress.Loopback).run(), "<protocol-key>");
+            Assert.Equal("101  101  \u0001" + (char)150 + longParameters, message);
         }
 
         [Fact]
@@ -32,10 +38,32 @@ namespace ReportPlugIn.Tests
         {
             AddBatchTask("first", DateTime.Now.AddDays(1));
             AddBatchTask("second", DateTime.Now.AddDays(1));
+            AddBatchTask(new string('y', 150), DateTime.Now.AddDays(1));
             string message = Exchange(port => new BrivoVanScheduleBatchUpdateThread(port, IPAddress.Loopback).run(), "CRYPT_KEY_PLACEHOLDER");
             Assert.StartsWith("101  101  \u0003", message);
             Assert.Contains("\u0005first", message);
             Assert.Contains("\u0006second", message);
+            Assert.Contains((char)150 + new string('y', 150), message);
+        }
+
+        [Fact]
+        public void StopBeforeTheSendSendsNothingAndNeedsNoThread()
+        {
+            new BrivoVanScheduleBatchTask().Stop();
+            new BrivoVanScheduleBatchUpdateTask().Stop();
+
+            Task task = AddBatchTask("report=stopped", DateTime.Now.AddMinutes(1));
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                BrivoVanScheduleBatchThread thread = new BrivoVanScheduleBatchThread(task.TaskID, ((IPEndPoint)listener.LocalEndpoint).Port, IPAddress.Loopback);
+                thread.RunFlag = false;
+                thread.run();
+                Thread.Sleep(200);
+                Assert.False(listener.Pending());
+            }
+            finally { listener.Stop(); }
         }
 
         [Fact]
@@ -75,7 +103,7 @@ namespace ReportPlugIn.Tests
                 listener.Stop();
                 byte[] received = new byte[n];
                 Array.Copy(buffer, received, n);
-                return Encoding.ASCII.GetString(Crypt.DeCrypt(received, Encoding.ASCII.GetBytes(key)));
+                return Encoding.GetEncoding(28591).GetString(Crypt.DeCrypt(received, Encoding.ASCII.GetBytes(key)));
             }
         }
 

@@ -18,6 +18,7 @@ namespace ReportPlugIn.Tests
     {
         public StartedService() { OnStart(new string[0]); }
         public void Pass() { Call("Work"); }
+        public void Tick() { typeof(CollectorService).GetMethod("timer1_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { null, null }); }
         public Hashtable Running { get { return (Hashtable)Field("serviceTaskList"); } }
         public System.Timers.Timer Timer { get { return (System.Timers.Timer)Field("timer1"); } }
         public new void Stop() { OnStop(); }
@@ -124,6 +125,32 @@ namespace ReportPlugIn.Tests
             Thread.Sleep(1000);
             Assert.Equal((int)EnumTaskStatus.Initial, factory.GetTaskDAO().GetTask(task.TaskID).TaskStatus);
             Assert.Empty(factory.GetCollectDataDAO().GetDataSet("CollectorID = " + CollectorOf(task)).Tables[0].Rows);
+        }
+
+        [Fact]
+        public void NoPassRunsBeforeOnStart()
+        {
+            using (CollectorService service = new CollectorService())
+            {
+                Task task = AddCollectorTask("127.0.0.1", "", (int)EnumScheduleType.Once, DateTime.Now.AddSeconds(-1), 1, "1.3.6.1.4.1.2021.4.5.0");
+                Thread.Sleep(1000);
+                Assert.Equal((int)EnumTaskStatus.Initial, factory.GetTaskDAO().GetTask(task.TaskID).TaskStatus);
+            }
+        }
+
+        [Fact]
+        public void OverlappingTicksRunOnePassAtATime()
+        {
+            int errors = factory.GetSystemEventLogDAO().GetDataSet("EventModule like '%CollectorService.Work()%'").Tables[0].Rows.Count;
+            StartedService service = new StartedService();
+            Task task = AddCollectorTask("127.0.0.1", "", (int)EnumScheduleType.Once, DateTime.Now.AddSeconds(-1), 5, "1.3.6.1.4.1.2021.4.5.0");
+            Thread[] ticks = Enumerable.Range(0, 8).Select(i => new Thread(service.Tick)).ToArray();
+            foreach (Thread tick in ticks) tick.Start();
+            foreach (Thread tick in ticks) tick.Join();
+            service.Stop();
+
+            Assert.NotEqual((int)EnumTaskStatus.Initial, factory.GetTaskDAO().GetTask(task.TaskID).TaskStatus);
+            Assert.Equal(errors, factory.GetSystemEventLogDAO().GetDataSet("EventModule like '%CollectorService.Work()%'").Tables[0].Rows.Count);
         }
 
         private long CollectorOf(Task task)

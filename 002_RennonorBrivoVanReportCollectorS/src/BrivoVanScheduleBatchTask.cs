@@ -52,9 +52,10 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
 		public override void Stop()
 		{
-			// Stop only signals through RunFlag. Work must have created the thread object before
-			// this is called.
-			brivoVanScheduleBatchThread.RunFlag=false;
+			// Stop only signals through RunFlag: a thread that has not sent yet sends nothing. After
+			// a failed Work there is no thread to signal.
+			if(brivoVanScheduleBatchThread!=null)
+				brivoVanScheduleBatchThread.RunFlag=false;
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
     /// </summary>
     public class BrivoVanScheduleBatchThread : AbstractThread
     {
-        private bool _RunFlag;
+        private bool _RunFlag = true;
         private IPAddress _IpAddress;
         private int _Port;
         private long _TaskID;
@@ -42,6 +42,8 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 TaskDAO taskDAO = df.GetTaskDAO();
                 Rennonor.BrivoVan.ReportPlugInManagement.DataEntity.Task task = taskDAO.GetTask(_TaskID);
                 string applicationPara = task.ApplicationPara;
+                // Stop before the send ends the run without sending.
+                if (!_RunFlag) return;
                 Socket sc = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 IPEndPoint iep = new IPEndPoint(_IpAddress, _Port);
                 try
@@ -54,13 +56,13 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
                     byte[] key = System.Text.Encoding.ASCII.GetBytes(protocol);
                     char action = System.Convert.ToChar(0x01);
-                    // The payload length travels as a single character, so ASCII encoding keeps it
-                    // correct only for lengths up to 127; for 300 the character becomes '?'.
+                    // The payload length travels as a single character, and Latin-1 encodes each
+                    // character up to 255 as one byte; for 300 the character becomes '?'.
                     char l = System.Convert.ToChar(applicationPara.Length);
                     // Message layout: endFlag, then the action byte 0x01, then the length
                     // character, then the parameter text.
                     string data = endFlag + action + l + applicationPara;
-                    sData = Crypt.EnCrypt(System.Text.Encoding.ASCII.GetBytes(data), key);
+                    sData = Crypt.EnCrypt(System.Text.Encoding.GetEncoding(28591).GetBytes(data), key);
                     sc.Send(sData);
                     // Only one Receive is made, reading at most 1024 bytes, and the reply is not
                     // parsed.
@@ -69,15 +71,15 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 catch (SocketException se)
                 {
                     EventManage.WriteLog(EnumEventType.Debug, EnumEventSeverity.Error, "Rennonor.BrivoVan.ReportCollectorService.BrivoVanScheduleBatchThread.run()", se.Message + se.StackTrace);
-                    // The finally block still runs after this return, so the socket is shut down
-                    // and closed on a failed connect as well.
+                    // The finally block still runs after this return, so the socket is closed on a
+                    // failed connect as well.
                     return;
                 }
                 finally
                 {
-                    // Shutdown on a socket that never connected throws, and that exception reaches
-                    // the outer catch and is logged there.
-                    sc.Shutdown(SocketShutdown.Both);
+                    // Shutdown runs only on a connected socket, because it throws on an unconnected one.
+                    if (sc.Connected)
+                        sc.Shutdown(SocketShutdown.Both);
                     sc.Close();
                 }
             }

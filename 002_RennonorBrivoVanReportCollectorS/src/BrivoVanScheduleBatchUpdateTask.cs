@@ -46,9 +46,9 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
 		public override void Stop()
 		{
-			// Stop only clears RunFlag. Work must have created the thread object before this is
-			// called.
-			brivoVanScheduleBatchUpdateThread.RunFlag=false;
+			// Stop only clears RunFlag. After a failed Work there is no thread to signal.
+			if(brivoVanScheduleBatchUpdateThread!=null)
+				brivoVanScheduleBatchUpdateThread.RunFlag=false;
 		}
 	
 	}

@@ -52,7 +52,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 					string parBatch=taskDs.Tables[0].Rows[i]["ApplicationPara"].ToString().Trim();
 					// Each parameter is preceded by one character holding its length. For example,
 					// "abc" becomes (char)3 + "abc", so each length must fit in a single
-					// character.
+					// character (up to 255, as Latin-1 encodes it below).
 					allPara=allPara+Convert.ToChar(parBatch.Length)+parBatch;
 				}
 				
@@ -65,18 +65,19 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 					string cryptKey="CRYPT_KEY_PLACEHOLDER";
 					// The header is "101", two spaces, "101", two spaces, then character 3,
 					// followed by the length-prefixed parameters. The whole string is
-					// ASCII-encoded and then encrypted.
+					// Latin-1-encoded, one byte per character, and then encrypted.
 					string message="101"+"  "+"101"+"  "+Convert.ToChar(3)+allPara;
 					byte[] keyBytes=Encoding.ASCII.GetBytes(cryptKey);
-					byte[] encryptBytes=Crypt.EnCrypt(Encoding.ASCII.GetBytes(message),keyBytes);
+					byte[] encryptBytes=Crypt.EnCrypt(Encoding.GetEncoding(28591).GetBytes(message),keyBytes);
 					socket.Send(encryptBytes);
 
 					byte[] buffer=new byte[1024];
 					// The reply is read once, up to 1024 bytes, and its content is not inspected.
 					int recLength=socket.Receive(buffer);
 				}
-				catch(SocketException)
+				catch(SocketException se)
 				{
+					EventManage.WriteLog(EnumEventType.Debug,EnumEventSeverity.Error,"Rennonor.BrivoVan.ReportCollectorService.BrivoVanScheduleBatchUpdateThread.run()",se.Message+se.StackTrace);
 					return;
 				}
 				finally
@@ -86,13 +87,14 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 					if(socket.Connected)
 					{
 						socket.Shutdown(SocketShutdown.Both);
-						socket.Close();
 					}
+					socket.Close();
 				}
 
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				EventManage.WriteLog(EnumEventType.Debug,EnumEventSeverity.Error,"Rennonor.BrivoVan.ReportCollectorService.BrivoVanScheduleBatchUpdateThread.run()",e.Message+e.StackTrace);
 			}
 			
 		}

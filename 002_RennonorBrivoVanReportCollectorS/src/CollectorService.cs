@@ -21,7 +21,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
     public class CollectorService : ServiceBase
     {
         /// <summary>
-        /// Elapsed runs Work on a pool thread. OnStart sets a 10-second interval.
+        /// Elapsed runs Work on a pool thread. OnStart sets a 10-second interval and starts it.
         /// </summary>
         private System.Timers.Timer timer1;
         private IContainer components = null;
@@ -52,7 +52,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
         {
             this.timer1 = new System.Timers.Timer();
             ((ISupportInitialize)(this.timer1)).BeginInit();
-            this.timer1.Enabled = true;
+            this.timer1.Enabled = false;
             this.timer1.Elapsed += new ElapsedEventHandler(this.timer1_Elapsed);
             this.ServiceName = "Service1";
             ((ISupportInitialize)(this.timer1)).EndInit();
@@ -65,6 +65,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
             // First pass runs at once rather than after the first interval.
             Work();
+            timer1.Start();
         }
 
 
@@ -368,15 +369,19 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
         protected override void OnStop()
         {
-            // Set first, so the next Work pass discards the list even if a Stop call below throws.
-            flagStop = true;
-            timer1.Stop();
-            if (this.serviceTaskList != null && this.serviceTaskList.Count > 0)
+            // Waits for a running pass, so the list is not changed while it is enumerated.
+            lock (timer1)
             {
-                foreach (DictionaryEntry de in this.serviceTaskList)
+                // Set first, so the next Work pass discards the list even if a Stop call below throws.
+                flagStop = true;
+                timer1.Stop();
+                if (this.serviceTaskList != null && this.serviceTaskList.Count > 0)
                 {
-                    AbstractTask task = (AbstractTask)de.Value;
-                    task.Stop();
+                    foreach (DictionaryEntry de in this.serviceTaskList)
+                    {
+                        AbstractTask task = (AbstractTask)de.Value;
+                        task.Stop();
+                    }
                 }
             }
         }
@@ -384,7 +389,17 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
         private void timer1_Elapsed(object sender, ElapsedEventArgs e)
         {
-            Work();
+            // One pass at a time: a tick that comes while a pass or OnStop runs is skipped, and
+            // so is one that was raised before OnStop stopped the timer.
+            if (!System.Threading.Monitor.TryEnter(timer1)) return;
+            try
+            {
+                if (timer1.Enabled) Work();
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(timer1);
+            }
         }
 
     }

@@ -153,11 +153,12 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                         _Collector.CollectorStatus = 1;
                         colDao.Update(_Collector);
                     }
+                    UdpTarget target = null;
                     try
                     {
-                        // A new UDP target is opened for each poll and closed after it; if an
-                        // exception is thrown, Close is skipped.
-                        UdpTarget target = new UdpTarget((System.Net.IPAddress)agent, _Port, _Timeout, _Retry);
+                        // A new UDP target is opened for each poll and closed after it, also when
+                        // the poll throws.
+                        target = new UdpTarget((System.Net.IPAddress)agent, _Port, _Timeout, _Retry);
 
                         SnmpV1Packet result = (SnmpV1Packet)target.Request(pdu, param);
                         if (result != null)
@@ -208,11 +209,15 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                         {
                             Console.WriteLine("No response received from SNMP agent.");
                         }
-                        target.Close();
                     }
                     catch (Exception e)
                     {
                         EventManage.WriteLog(EnumEventType.Debug, EnumEventSeverity.Error, "Rennonor.BrivoVan.ReportCollectorService.CollectorThread.run().SNMP", e.Message + e.StackTrace);
+                    }
+                    finally
+                    {
+                        if (target != null)
+                            target.Close();
                     }
                     // The sleep runs even after an error, so failures do not turn into a busy
                     // loop; the stop flag is checked only after waking.

@@ -27,11 +27,12 @@ namespace Rennonor.BrivoVan.ReportCollectorService
         }
 
         /// <summary>
-        /// Throws if Work has not run first, because testThread is still null.
+        /// Does nothing if Work has not created the thread.
         /// </summary>
         public override void Stop()
         {
-            testThread.RunFlag = false;
+            if (testThread != null)
+                testThread.RunFlag = false;
         }
     }
 }

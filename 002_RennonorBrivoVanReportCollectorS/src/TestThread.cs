@@ -29,8 +29,8 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
             try
             {
-                // The Process handle is not kept, so nothing waits for the process or ends it.
-                Process p = Process.Start(psInfo);
+                // The Process handle is released at once, so nothing waits for the process or ends it.
+                using (Process p = Process.Start(psInfo)) { }
             }
             catch (Exception e)
             {

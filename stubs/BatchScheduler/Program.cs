@@ -58,7 +58,7 @@ namespace BatchSchedulerStandIn
         {
             foreach (string key in SenderKeys)
             {
-                string text = Encoding.ASCII.GetString(Crypt.DeCrypt(received, Encoding.ASCII.GetBytes(key))).TrimEnd('\0');
+                string text = Encoding.GetEncoding(28591).GetString(Crypt.DeCrypt(received, Encoding.ASCII.GetBytes(key))).TrimEnd('\0');
                 if (!text.StartsWith(Header) || text.Length <= Header.Length) continue;
                 StringBuilder report = new StringBuilder();
                 int code = text[Header.Length];
