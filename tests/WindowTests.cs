@@ -45,6 +45,22 @@ namespace ReportPlugIn.Tests
         }
 
         [Fact]
+        public void TemplateAsksForNumbersWhenDurationOrIntervalIsText()
+        {
+            CPUUtilization template = Show(new CPUUtilization());
+            Find<TextBox>(template, "txtCollectorName").Text = "text";
+            Find<TextBox>(template, "txtDeviceIP").Text = AddDevice("DGS-3426");
+            Find<TextBox>(template, "txtDuration").Text = "abc";
+            Assert.Equal("please input the Duration with number!", ClickAndCloseMessage(template, "btnFinish"));
+            Find<TextBox>(template, "txtDuration").Text = "600";
+            Find<TextBox>(template, "txtInterval").Text = "5s";
+            Assert.Equal("please input the Interval with number!", ClickAndCloseMessage(template, "btnSchedule"));
+            Assert.True(template.Visible);
+            Assert.Empty(factory.GetCollectorGroupDAO().GetDataSet("CollectorGroupName = 'text'").Tables[0].Rows);
+            template.Close();
+        }
+
+        [Fact]
         public void ScheduleConfigSavesAScheduleAndItsTask()
         {
             ScheduleConfig1 once = Show(new ScheduleConfig1());
@@ -221,6 +237,26 @@ namespace ReportPlugIn.Tests
         {
             Find<Button>(window, button).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>Clicks the button and closes the message box that it shows, returning its text.</summary>
+        private static string ClickAndCloseMessage(Form window, string button)
+        {
+            string shown = null;
+            using (Timer closer = new Timer { Interval = 100 })
+            {
+                closer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != window && f.Modal);
+                    if (box == null) return;
+                    // Mono's message box keeps its text in this field.
+                    shown = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+                    box.Close();
+                };
+                closer.Start();
+                Click(window, button);
+            }
+            return shown;
         }
 
         private static void Choose(Form window, string grid, string column, long id)

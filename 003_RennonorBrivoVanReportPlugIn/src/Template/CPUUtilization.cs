@@ -64,6 +64,7 @@ namespace Rennonor.BrivoVan.ReportPlugIn.Template
                 ScheduleConfig1 config = new ScheduleConfig1();
                 config.CollectorGroupID = collectorGroupID;
                 config.ShowDialog();
+                config.Dispose();
                 base.Close();
             }
         }
@@ -85,20 +86,22 @@ namespace Rennonor.BrivoVan.ReportPlugIn.Template
                 MessageBox.Show("please input the Collector Name!");
                 return false;
             }
-            // Accepts any non-empty text except two or more characters starting with "0", so "0"
-            // and "3600" pass but "05" is rejected.
-            if ((this.txtDuration.Text.Trim().Length != 0) && ((this.txtDuration.Text.Trim().Length < 2) || !this.txtDuration.Text.Trim().Substring(0, 1).Equals("0")))
+            // Accepts a whole number, except two or more characters starting with "0", so "0"
+            // and "3600" pass but "05" and "abc" are rejected.
+            long duration;
+            if ((this.txtDuration.Text.Trim().Length != 0) && ((this.txtDuration.Text.Trim().Length < 2) || !this.txtDuration.Text.Trim().Substring(0, 1).Equals("0")) && long.TryParse(this.txtDuration.Text.Trim(), out duration))
             {
-                collectorGroup.Duration = Convert.ToInt64(this.txtDuration.Text.Trim());
+                collectorGroup.Duration = duration;
             }
             else
             {
                 MessageBox.Show("please input the Duration with number!");
                 return false;
             }
-            if ((this.txtInterval.Text.Trim().Length != 0) && ((this.txtInterval.Text.Trim().Length < 2) || !this.txtInterval.Text.Trim().Substring(0, 1).Equals("0")))
+            int interval;
+            if ((this.txtInterval.Text.Trim().Length != 0) && ((this.txtInterval.Text.Trim().Length < 2) || !this.txtInterval.Text.Trim().Substring(0, 1).Equals("0")) && int.TryParse(this.txtInterval.Text.Trim(), out interval))
             {
-                collector.TimeInterval = Convert.ToInt32(this.txtInterval.Text.Trim());
+                collector.TimeInterval = interval;
             }
             else
             {
