@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using Rennonor.BrivoVan.ReportPlugInManagement.DAL;
 using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 using Rennonor.BrivoVan.ReportPlugInManagement.Engine;
+using Rennonor.BrivoVan.ReportPlugInManagement.Tools;
 using Xunit;
 
 namespace ReportPlugIn.Tests
@@ -46,6 +48,18 @@ namespace ReportPlugIn.Tests
             Assert.Equal(DateTime.MinValue, read.TaskEndDate);
             Assert.Equal(new DateTime(2030, 1, 2, 3, 4, 5), read.TaskStartDate);
             Assert.Equal(DateTime.MinValue, factory.GetScheduleDAO().GetSchedule(schedule.ScheduleID).ScheduleEndDate);
+        }
+
+        [Fact]
+        public void TaskDalKeepsTheStoredStatusThroughReadAndUpdate()
+        {
+            TaskDAL dal = new TaskDAL();
+            dal.Add(new Task { TaskName = "status", TaskStatus = (int)EnumTaskStatus.Stop });
+            long id = Convert.ToInt64(dal.GetDataSet("").Tables[0].Compute("max(TaskID)", ""));
+            Task read = dal.GetTask(id);
+            Assert.Equal((int)EnumTaskStatus.Stop, read.TaskStatus);
+            dal.Update(read);
+            Assert.Equal((int)EnumTaskStatus.Stop, dal.GetTask(id).TaskStatus);
         }
 
         [Fact]

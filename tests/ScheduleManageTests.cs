@@ -40,6 +40,16 @@ namespace ReportPlugIn.Tests
         }
 
         [Fact]
+        public void ScheduleThatNeverMovesOnHasNoNextRun()
+        {
+            DateTime lastRun = DateTime.Now.AddHours(-1);
+            Schedule noWeekday = new Schedule { ScheduleType = (int)EnumScheduleType.Week, ScheduleInterval = 1, ScheduleTime = "08:00:00", ValidUnit = "" };
+            Assert.Equal(Constant.TaskStartTimeInial, ScheduleManage.GetNextRunDate(noWeekday, Constant.TaskStartTimeInial));
+            Schedule everyZeroDays = new Schedule { ScheduleType = (int)EnumScheduleType.Day, ScheduleInterval = 0, ScheduleTime = "08:00:00" };
+            Assert.Equal(Constant.TaskStartTimeInial, ScheduleManage.GetNextRunDate(everyZeroDays, lastRun));
+        }
+
+        [Fact]
         public void OnceScheduleRunsAtItsStartDateAndTime()
         {
             Schedule schedule = new Schedule { ScheduleType = (int)EnumScheduleType.Once, ScheduleStartDate = new DateTime(2030, 5, 6), ScheduleTime = "07:08:09" };

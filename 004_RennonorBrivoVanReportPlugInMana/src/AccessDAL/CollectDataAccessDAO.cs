@@ -44,7 +44,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 
             OleDbParameter[] parameters = {
 					new OleDbParameter("@CollectorID", OleDbType.BigInt,8),
-					new OleDbParameter("@CollectDataValue", OleDbType.Single,8),
+					new OleDbParameter("@CollectDataValue", OleDbType.Double,8),
 					new OleDbParameter("@CollectTime", OleDbType.Date,8),
 					new OleDbParameter("@OIDID", OleDbType.BigInt,8),
 					new OleDbParameter("@PortID", OleDbType.BigInt,8),
@@ -52,11 +52,10 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 					new OleDbParameter("@CycleAmout", OleDbType.BigInt,8)};
 			parameters[0].Value = collectData.CollectorID;
             parameters[1].Value = collectData.CollectDataValue;
-            // Both branches store the same value; Update stores a null instead for
-            // DateTime.MinValue.
+            // DateTime.MinValue is stored as a null, as Update stores it.
             if (collectData.CollectTime.Equals(DateTime.MinValue))
             {
-                parameters[2].Value = DateTime.MinValue;
+                parameters[2].Value = DBNull.Value;
             }
             else
             {
@@ -72,9 +71,13 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			odh.ExecuteSql(strSql.ToString(),parameters);
 
             // The new ID is found by re-reading rows with the same CollectorID and value and
-            // taking the largest ID; with no match it stays 0, and an equal row inserted by
-            // someone else can be picked up.
-            DataSet ds = this.GetDataSet(" CollectorID = " + collectData.CollectorID + " And CollectDataValue = " + collectData.CollectDataValue);
+            // taking the largest ID; an equal row inserted by someone else can be picked up.
+            OleDbParameter[] queryParameters = {
+					new OleDbParameter("@CollectorID", OleDbType.BigInt,8),
+					new OleDbParameter("@CollectDataValue", OleDbType.Double,8)};
+            queryParameters[0].Value = collectData.CollectorID;
+            queryParameters[1].Value = collectData.CollectDataValue;
+            DataSet ds = odh.GetDataSet("select [ID] FROM CollectData where CollectorID = @CollectorID And CollectDataValue = @CollectDataValue", queryParameters);
             long id = 0;
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
@@ -98,7 +101,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 
             OleDbParameter[] parameters = {
 					new OleDbParameter("@CollectorID", OleDbType.BigInt,8),
-					new OleDbParameter("@CollectDataValue", OleDbType.Single,8),
+					new OleDbParameter("@CollectDataValue", OleDbType.Double,8),
 					new OleDbParameter("@CollectTime", OleDbType.Date,8),
 					new OleDbParameter("@OIDID", OleDbType.BigInt,8),
 					new OleDbParameter("@PortID", OleDbType.BigInt,8),
@@ -112,7 +115,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             {
                 // DateTime.MinValue is the in-memory marker for "no time" and is written as a
                 // null; GetCollectData maps a null back to DateTime.MinValue.
-                parameters[2].Value = System.Data.SqlTypes.SqlDateTime.Null;
+                parameters[2].Value = DBNull.Value;
             }
             else
             {

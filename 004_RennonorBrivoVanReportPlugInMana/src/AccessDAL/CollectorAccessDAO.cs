@@ -115,11 +115,10 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             parameters[2].Value = collector.DeviceID;
             parameters[3].Value = collector.PortID;
             parameters[4].Value = collector.TimeInterval;
-            // An unset time is written as DateTime.MinValue here. Update writes a database null
-            // for the same case.
+            // An unset time is written as a database null, as Update writes it.
             if (collector.StartTime.Equals(DateTime.MinValue))
             {
-                parameters[5].Value = DateTime.MinValue;
+                parameters[5].Value = DBNull.Value;
             }
             else
             {
@@ -127,7 +126,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (collector.EndTime.Equals(DateTime.MinValue))
             {
-                parameters[6].Value = DateTime.MinValue;
+                parameters[6].Value = DBNull.Value;
             }
             else
             {
@@ -189,7 +188,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             // DateTime.MinValue, so the unset value survives a round trip.
             if (collector.StartTime.Equals(DateTime.MinValue))
             {
-                parameters[5].Value = System.Data.SqlTypes.SqlDateTime.Null;
+                parameters[5].Value = DBNull.Value;
             }
             else
             {
@@ -197,7 +196,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (collector.EndTime.Equals(DateTime.MinValue))
             {
-                parameters[6].Value = System.Data.SqlTypes.SqlDateTime.Null;
+                parameters[6].Value = DBNull.Value;
             }
             else
             {

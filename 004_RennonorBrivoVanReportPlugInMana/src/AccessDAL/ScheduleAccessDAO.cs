@@ -141,7 +141,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			// GetSchedule maps null back to MinValue.
 			if (schedule.ScheduleStartDate.Equals(DateTime.MinValue))
 			{
-				parameters[4].Value = System.Data.SqlTypes.SqlDateTime.Null;
+				parameters[4].Value = DBNull.Value;
 			}
 			else
 			{
@@ -149,7 +149,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			}
 			if (schedule.ScheduleEndDate.Equals(DateTime.MinValue))
 			{
-				parameters[5].Value = System.Data.SqlTypes.SqlDateTime.Null;
+				parameters[5].Value = DBNull.Value;
 			}
 			else
 			{
@@ -157,7 +157,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			}
 			if (schedule.ScheduleCreateDate.Equals(DateTime.MinValue))
 			{
-				parameters[6].Value = System.Data.SqlTypes.SqlDateTime.Null;
+				parameters[6].Value = DBNull.Value;
 			}
 			else
 			{

@@ -43,7 +43,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			parameters[1].Value=systemEventLog.EventSeverity;
 			if(systemEventLog.EventTime.Equals(DateTime.MinValue))
 			{
-				parameters[2].Value=DateTime.MinValue;
+				parameters[2].Value=DBNull.Value;
 			}
 			else
 			{
@@ -93,7 +93,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			parameters[1].Value = systemEventLog.EventSeverity;
 			if(systemEventLog.EventTime.Equals(DateTime.MinValue))
 			{
-				parameters[2].Value = System.Data.SqlTypes.SqlDateTime.Null;
+				parameters[2].Value = DBNull.Value;
 			}
 			else
 			{

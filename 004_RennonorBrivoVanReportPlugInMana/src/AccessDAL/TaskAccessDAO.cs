@@ -74,11 +74,11 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             parameters[4].Value = task.ApplicationPath;
             parameters[5].Value = task.ApplicationPara;
             parameters[6].Value = task.ScheduleID;
-            // A DateTime.MinValue date is written as MinValue here, while Update writes a database
-            // null for the same value. Both come back as MinValue through GetTask.
+            // A DateTime.MinValue date is written as a database null, as Update writes it. GetTask
+            // reads it back as MinValue.
             if (task.TaskStartDate.Equals(DateTime.MinValue))
             {
-                parameters[7].Value = DateTime.MinValue;
+                parameters[7].Value = DBNull.Value;
             }
             else
             {
@@ -86,7 +86,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (task.TaskEndDate.Equals(DateTime.MinValue))
             {
-                parameters[8].Value = DateTime.MinValue;
+                parameters[8].Value = DBNull.Value;
             }
             else
             {
@@ -94,7 +94,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (task.TaskNextRunDate.Equals(DateTime.MinValue))
             {
-                parameters[9].Value = DateTime.MinValue;
+                parameters[9].Value = DBNull.Value;
             }
             else
             {
@@ -102,7 +102,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (task.TaskCreateDate.Equals(DateTime.MinValue))
             {
-                parameters[10].Value = DateTime.MinValue;
+                parameters[10].Value = DBNull.Value;
             }
             else
             {
@@ -171,7 +171,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             // that null back into MinValue, so the round trip keeps the value.
             if (task.TaskStartDate.Equals(DateTime.MinValue))
             {
-                parameters[7].Value = SqlDateTime.Null;
+                parameters[7].Value = DBNull.Value;
             }
             else
             {
@@ -179,7 +179,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (task.TaskEndDate.Equals(DateTime.MinValue))
             {
-                parameters[8].Value = SqlDateTime.Null;
+                parameters[8].Value = DBNull.Value;
             }
             else
             {
@@ -187,7 +187,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (task.TaskNextRunDate.Equals(DateTime.MinValue))
             {
-                parameters[9].Value = SqlDateTime.Null;
+                parameters[9].Value = DBNull.Value;
             }
             else
             {
@@ -195,7 +195,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             }
             if (task.TaskCreateDate.Equals(DateTime.MinValue))
             {
-                parameters[10].Value = SqlDateTime.Null;
+                parameters[10].Value = DBNull.Value;
             }
             else
             {

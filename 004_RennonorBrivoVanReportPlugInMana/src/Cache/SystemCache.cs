@@ -38,18 +38,21 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Cache
 		/// <returns>DataTable</returns>
 		public static object Get(SystemCacheKey systemCacheKey)
 		{
-			// The check and the read run outside the lock, so a concurrent Update can remove the
-			// entry between them and this read returns null.
-			if (cache.ContainsKey(systemCacheKey.ToString()))
+			// The check and the read run under the lock, so a concurrent Update or Clear cannot
+			// remove the entry between them.
+			lock (thisLock)
 			{
-				return cache[systemCacheKey.ToString()];
-			}
-			else
-			{
-				// Loads the table under the lock; if the key has no case in the switch, nothing is
-				// added and the read below returns null.
-				Add(systemCacheKey);
-				return cache[systemCacheKey.ToString()];
+				if (cache.ContainsKey(systemCacheKey.ToString()))
+				{
+					return cache[systemCacheKey.ToString()];
+				}
+				else
+				{
+					// Loads the table; if the key has no case in the switch, nothing is added and
+					// the read below returns null.
+					Add(systemCacheKey);
+					return cache[systemCacheKey.ToString()];
+				}
 			}
 		}
 
@@ -151,9 +154,11 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Cache
 		/// </summary>
 		public static void Clear()
 		{
-			// Swaps the reference without the lock; a load already running adds its table to the
-			// old Hashtable, which is then discarded.
-			cache = new Hashtable();
+			// Swaps the reference under the lock, so a load already running finishes first.
+			lock (thisLock)
+			{
+				cache = new Hashtable();
+			}
 		}
 }
 

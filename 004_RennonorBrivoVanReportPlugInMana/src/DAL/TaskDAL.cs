@@ -52,7 +52,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.DAL
 				new SqlParameter("@TaskEndDate", SqlDbType.DateTime,8),
 				new SqlParameter("@TaskNextRunDate", SqlDbType.DateTime,8),
 				new SqlParameter("@TaskCreateDate", SqlDbType.DateTime,8),
-				new SqlParameter("@TaskStatus", SqlDbType.Bit,1)};
+				new SqlParameter("@TaskStatus", SqlDbType.Int,4)};
 			parameters[0].Value = task.TaskName;
 			parameters[1].Value = task.CollectorGroupID;
 			parameters[2].Value = task.ScheduleID;
@@ -91,7 +91,6 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.DAL
             {
                 parameters[6].Value = task.TaskCreateDate;
             }	
-			// The Bit parameter stores the status as 0 or 1.
 			parameters[7].Value = task.TaskStatus;
 			SqlService DB=new SqlService();
 			DB.ConnectionString = Constant.SqlString;	
@@ -121,7 +120,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.DAL
 				new SqlParameter("@TaskEndDate", SqlDbType.DateTime,8),
 				new SqlParameter("@TaskNextRunDate", SqlDbType.DateTime,8),
 				new SqlParameter("@TaskCreateDate", SqlDbType.DateTime,8),
-				new SqlParameter("@TaskStatus", SqlDbType.Bit,1)};
+				new SqlParameter("@TaskStatus", SqlDbType.Int,4)};
 			parameters[0].Value = task.TaskID;
 			parameters[1].Value = task.TaskName;
 			parameters[2].Value = task.CollectorGroupID;
@@ -251,6 +250,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.DAL
 						task.TaskCreateDate = DateTime.MinValue;
                		else
 					task.TaskCreateDate =(DateTime)row["TaskCreateDate"];
+
+					task.TaskStatus = (int)row["TaskStatus"];
 					
 				
 

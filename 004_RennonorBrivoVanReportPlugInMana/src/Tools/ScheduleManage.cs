@@ -10,7 +10,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
 	{	
 		public static DateTime GetNextRunDate(Schedule schedule,DateTime lastRunTime)
 		{
-			DateTime nextRunDate=System.DateTime.Now;
+			DateTime nextRunDate=lastRunTime;
 			if(schedule.ScheduleType==0)
 			{
 				string strNextRunTime=schedule.ScheduleStartDate.ToShortDateString() + " " + schedule.ScheduleTime;
@@ -76,6 +76,12 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
 
 			if(nextRunDate<DateTime.Now)
 			{
+				// A date that does not move past the last run (no valid weekday, an interval of 0)
+				// gives no next run, as a never-run task has.
+				if(nextRunDate<=lastRunTime)
+				{
+					return Constant.TaskStartTimeInial;
+				}
 				nextRunDate= GetNextRunDate(schedule,nextRunDate);
 			}	
 
