@@ -170,11 +170,17 @@ namespace MakeMSSQLDB
             try
             {
                 p.Start();
+                // Standard error is read alongside, so neither pipe fills up and blocks the child.
+                System.Threading.Tasks.Task<string> strError = p.StandardError.ReadToEndAsync();
                 // The exit line lets cmd terminate, so ReadToEnd returns. Reading before
                 // WaitForExit keeps a full output pipe from blocking the child.
                 p.StandardInput.WriteLine(commandText);
                 p.StandardInput.WriteLine("exit ");
                 strOutput = p.StandardOutput.ReadToEnd();
+                // What the command writes to standard error is a failure: it joins the output
+                // behind "command failed:", so it is printed and checked with it.
+                if (strError.Result.Length > 0)
+                    strOutput += "command failed: " + strError.Result;
                 p.WaitForExit();
                 p.Close();
             }

@@ -1,5 +1,6 @@
 // Stand-in for Windows' cmd.exe, which is not to be had here. It reads command lines from standard
-// input until "exit" and runs each one, program first, the rest its arguments, printing its output.
+// input until "exit" and runs each one, program first, the rest its arguments, printing its output,
+// and its errors on standard error, as cmd does.
 using System;
 using System.Diagnostics;
 
@@ -25,7 +26,7 @@ namespace CmdStandIn
                 {
                     using (Process p = Process.Start(start))
                     {
-                        p.ErrorDataReceived += (s, e) => { if (e.Data != null) Console.WriteLine(e.Data); };
+                        p.ErrorDataReceived += (s, e) => { if (e.Data != null) Console.Error.WriteLine(e.Data); };
                         p.BeginErrorReadLine();
                         Console.Write(p.StandardOutput.ReadToEnd());
                         p.WaitForExit();
@@ -34,7 +35,7 @@ namespace CmdStandIn
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("'" + start.FileName + "' is not recognized as an internal or external command: " + ex.Message);
+                    Console.Error.WriteLine("'" + start.FileName + "' is not recognized as an internal or external command: " + ex.Message);
                     exitCode = 1;
                 }
             }
