@@ -25,7 +25,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 		}
 			
 		/// <summary>
-		/// ÃÌº”“ª¬º
+		/// 添加一条记录
 		/// </summary>
 		public override void Add(Interface1 interface1)
 		{
@@ -55,7 +55,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			helper.ExecuteSql(strSql.ToString(),parameters);
 		}		
 		/// <summary>
-		/// ∏¸–¬“ª¬º
+		/// 更新一条记录
 		/// </summary>
 		public override void Update(Interface1 interface1)
 		{
@@ -86,7 +86,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 		}
 
 		/// <summary>
-		/// …æ≥˝“ª¬º
+		/// 删除一条记录
 		/// </summary>
 		public override void Delete(long interfaceid)
 		{
@@ -102,7 +102,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 
 		}		
 		/// <summary>
-		/// µ√µΩ“ª∏ˆ∂‘œÛ±œ∏€£≤££≤µƒ µÃÂ°£
+		/// 得到一个对象实体
 		/// </summary>
 		public override   Interface1 GetInterface1(long interfaceid)
 		{

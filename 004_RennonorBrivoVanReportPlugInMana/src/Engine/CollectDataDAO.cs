@@ -5,7 +5,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 namespace Rennonor.BrivoVan.ReportPlugInManagement.Engine
 {
 	/// <summary>
-	/// ∂‘≥…‘±CollectData µƒ ˝æ›¥Ê»°¿‡ CollectDataDAO µƒ’™÷™÷ß≥÷°£
+	/// 数据访问类:CollectDataDAO
 	/// </summary>
 	public abstract class CollectDataDAO
 	{		

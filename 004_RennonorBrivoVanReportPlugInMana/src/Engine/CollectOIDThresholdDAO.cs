@@ -5,7 +5,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 namespace Rennonor.BrivoVan.ReportPlugInManagement.Engine
 {
 	/// <summary>
-	/// ∂‘≥…‘±CollectOIDThreshold µƒ ˝æ›¥Ê»°¿‡ CollectOIDThresholdDAO µƒ’™÷™÷ß≥÷°£
+	/// 数据访问类:CollectOIDThresholdDAO
 	/// </summary>
 	public abstract class CollectOIDThresholdDAO
 	{		

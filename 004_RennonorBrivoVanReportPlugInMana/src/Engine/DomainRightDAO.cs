@@ -5,7 +5,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 namespace Rennonor.BrivoVan.ReportPlugInManagement.Engine
 {
 	/// <summary>
-	/// ∂‘≥…‘±DomainRight µƒ ˝æ›¥Ê»°¿‡ DomainRightDAO µƒ’™÷™÷ß≥÷°£
+	/// 数据访问类:DomainRightDAO
 	/// </summary>
 	public abstract class DomainRightDAO
 	{		

@@ -5,7 +5,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 namespace Rennonor.BrivoVan.ReportPlugInManagement.Engine
 {
 	/// <summary>
-	/// ∂‘≥…‘±Interface1 µƒ ˝æ›¥Ê»°¿‡ Interface1DAO µƒ’™÷™÷ß≥÷°£
+	/// 数据访问类:Interface1DAO
 	/// </summary>
 	public abstract class Interface1DAO
 	{		

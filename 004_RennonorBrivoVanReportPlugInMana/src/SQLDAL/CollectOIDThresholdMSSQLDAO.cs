@@ -91,7 +91,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 
 		}		
 		/// <summary>
-		/// 得到一个对象实体₂₂₂的实体。
+		/// 得到一个对象实体
 		/// </summary>
 		public override CollectOIDThreshold GetCollectOIDThreshold(int id)
 		{

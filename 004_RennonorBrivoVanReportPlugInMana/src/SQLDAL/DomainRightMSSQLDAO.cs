@@ -27,7 +27,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 		}
 			
 		/// <summary>
-		/// ÃÌº”“ª¬º
+		/// 添加一条记录
 		/// </summary>
 		public override void Add(DomainRight domainRight)
 		{
@@ -55,7 +55,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 			domainRight .DomainID= (long) parameters[parameters.Length-1].Value;
 		}		
 		/// <summary>
-		/// ∏¸–¬“ª¬º
+		/// 更新一条记录
 		/// </summary>
 		public override void Update(DomainRight domainRight)
 		{
@@ -79,7 +79,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 		}
 
 		/// <summary>
-		/// …æ≥˝“ª¬º
+		/// 删除一条记录
 		/// </summary>
 		public override void Delete(long domainid)
 		{
@@ -97,7 +97,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 
 		}		
 		/// <summary>
-		/// µ√µΩ“ª∏ˆ∂‘œÛ±œ∏€£≤££≤µƒ µÃÂ°£
+		/// 得到一个对象实体
 		/// </summary>
 		public override DomainRight GetDomainRight(long domainid)
 		{

@@ -4,7 +4,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
 {
 	/// <summary>
-	/// TaskManage ÕÍ≥…»ŒŒÒµƒµ˜∂»π‹¿Ì°£
+	/// TaskManage 完成任务的调度管理。
 	/// </summary>
 	public class ScheduleManage
 	{	
