@@ -60,7 +60,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
             strSql.Append(" Where a.CollectorGroupID = b.CollectorGroupID");
             strSql.Append(" And b.DomainID = c.SubmapID");
             // Only collectors with status 1 are returned for running.
-            strSql.Append(" And a.CollectorStatus = " + 1);
+            strSql.Append(" And a.CollectorStatus = " + (int)EnumCollectorStatus.Running);
             strSql.Append(" Order By a.CollectorGroupID");
             OleDbHelper oleDB = new OleDbHelper();
             return oleDB.GetDataSet(strSql.ToString());

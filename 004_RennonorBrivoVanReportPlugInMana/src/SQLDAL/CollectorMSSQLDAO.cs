@@ -60,7 +60,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
             strSql.Append("Select a.*, b.DomainID, b.Duration, c.SubmapName From Collector a, CollectorGroup b, Submap c");
             strSql.Append(" Where a.CollectorGroupID = b.CollectorGroupID");
             strSql.Append(" And b.DomainID = c.SubmapID");
-            strSql.Append(" And a.CollectorStatus = " + 1);
+            strSql.Append(" And a.CollectorStatus = " + (int)EnumCollectorStatus.Running);
             strSql.Append(" Order By a.CollectorGroupID");
 
             SqlService mycom = new SqlService();
@@ -105,8 +105,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
             SqlParameter parameterID = new SqlParameter("@inputID", SqlDbType.BigInt);
             parameterID.Direction = ParameterDirection.Output;
 
-            // The output parameter must stay last, because line 143 reads it by position Length -
-            // 1.
+            // The output parameter must stay last, because the new ID is read back from position
+            // Length - 1.
             SqlParameter[] parameters = {
 					new SqlParameter("@CollectorGroupID", SqlDbType.BigInt,8),
 					new SqlParameter("@Name", SqlDbType.VarChar,50),

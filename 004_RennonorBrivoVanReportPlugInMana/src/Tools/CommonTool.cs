@@ -57,7 +57,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
             CollectOIDInfomationDAO dao = dataFactory.GetCollectOIDInfomationDAO();
             // Only commands with OIDType 1 whose Meaning equals the module type name are
             // considered. An empty array is returned when there are none.
-            DataSet dataSet = dao.GetDataSet("OIDType = " + 1 + " And Meaning = '" + reportModuleType + "'");
+            DataSet dataSet = dao.GetDataSet("OIDType = " + (int)EnumOIDType.System + " And Meaning = '" + reportModuleType + "'");
             if (dataSet == null || dataSet.Tables[0].Rows.Count == 0)
             {
                 return new long[0];

@@ -11,12 +11,12 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
 		public static DateTime GetNextRunDate(Schedule schedule,DateTime lastRunTime)
 		{
 			DateTime nextRunDate=lastRunTime;
-			if(schedule.ScheduleType==0)
+			if(schedule.ScheduleType==(int)EnumScheduleType.Once)
 			{
 				string strNextRunTime=schedule.ScheduleStartDate.ToShortDateString() + " " + schedule.ScheduleTime;
 				return Convert.ToDateTime(strNextRunTime);
 			}
-			if(schedule.ScheduleType==1)
+			if(schedule.ScheduleType==(int)EnumScheduleType.Day)
 			{
 				if(lastRunTime!=Constant.TaskStartTimeInial)
 				{
@@ -36,10 +36,9 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
 					}
 				}
 			}
-			if(schedule.ScheduleType==2)
+			if(schedule.ScheduleType==(int)EnumScheduleType.Week)
 			{
 				DateTime dtCalculateTime = DateTime.Now;
-				DateTime dtInitialValue = Constant.TaskStartTimeInial;
 
 				if(lastRunTime!=Constant.TaskStartTimeInial)
 				{
