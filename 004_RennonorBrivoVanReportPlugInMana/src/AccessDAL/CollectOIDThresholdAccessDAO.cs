@@ -146,14 +146,14 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			{
 				// If several rows ever matched, the entity would hold the values of the last row
 				// read.
-				foreach(DataRow Rows in ds.Tables[0].Rows)
+				foreach(DataRow row in ds.Tables[0].Rows)
 				{
                     // A direct cast requires the ID column to come back as a 32-bit integer; any
                     // other column type throws InvalidCastException.
-                    collectOIDThreshold.ID = (int)Rows["ID"];
-                    collectOIDThreshold.CollectorID = Convert.ToInt64(Rows["CollectorID"]);
-                    collectOIDThreshold.OIDID = Convert.ToInt64(Rows["OIDID"]);
-                    collectOIDThreshold.ThresholdValue = Rows["ThresholdValue"].ToString();
+                    collectOIDThreshold.ID = (int)row["ID"];
+                    collectOIDThreshold.CollectorID = Convert.ToInt64(row["CollectorID"]);
+                    collectOIDThreshold.OIDID = Convert.ToInt64(row["OIDID"]);
+                    collectOIDThreshold.ThresholdValue = row["ThresholdValue"].ToString();
 				}
                 return collectOIDThreshold;
 			}

@@ -154,16 +154,16 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			{
 				// If several rows ever matched, the entity would hold the values of the last row
 				// read.
-				foreach(DataRow Rows in ds.Tables[0].Rows)
+				foreach(DataRow row in ds.Tables[0].Rows)
 				{
-                    collectorGroup.CollectorGroupID = Convert.ToInt64(Rows["CollectorGroupID"]);
-                    collectorGroup.CollectorGroupName = Rows["CollectorGroupName"].ToString();
-                    collectorGroup.DomainID = Convert.ToInt64(Rows["DomainID"]);
-                    collectorGroup.IPAddress = Rows["IPAddress"].ToString();
-                    collectorGroup.Duration = Convert.ToInt64(Rows["Duration"]);
+                    collectorGroup.CollectorGroupID = Convert.ToInt64(row["CollectorGroupID"]);
+                    collectorGroup.CollectorGroupName = row["CollectorGroupName"].ToString();
+                    collectorGroup.DomainID = Convert.ToInt64(row["DomainID"]);
+                    collectorGroup.IPAddress = row["IPAddress"].ToString();
+                    collectorGroup.Duration = Convert.ToInt64(row["Duration"]);
                     // A direct cast requires IfSave to come back as a 32-bit integer; a boolean or
                     // any other column type throws InvalidCastException.
-                    collectorGroup.IfSave = (int)Rows["IfSave"];
+                    collectorGroup.IfSave = (int)row["IfSave"];
 				}
                 return collectorGroup;
 			}

@@ -29,8 +29,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			{
 				sSql.Append(" where "+strWhere);
 			}
-			OleDbHelper sqlHelper = new OleDbHelper();
-			return sqlHelper.GetDataSet(sSql.ToString());
+			OleDbHelper dbHelper = new OleDbHelper();
+			return dbHelper.GetDataSet(sSql.ToString());
 		}
 		/// <summary>
 		/// 添加调度
@@ -90,8 +90,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			parameters[8].Value = schedule.UnvalidUnit;
 			parameters[9].Value = schedule.ScheduleStatus;
 
-			OleDbHelper sqlHelper = new OleDbHelper();
-			sqlHelper.ExecuteSql(sSql.ToString(), parameters);
+			OleDbHelper dbHelper = new OleDbHelper();
+			dbHelper.ExecuteSql(sSql.ToString(), parameters);
 
 			// The new ID is recovered by querying on type and name, with the name's quotes doubled
 			// so it fits inside the literal.
@@ -168,8 +168,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 			parameters[9].Value = schedule.ScheduleStatus;
 			parameters[10].Value = schedule.ScheduleID;
 
-			OleDbHelper sqlHelper = new OleDbHelper();
-			sqlHelper.ExecuteSql(sSql.ToString(), parameters);
+			OleDbHelper dbHelper = new OleDbHelper();
+			dbHelper.ExecuteSql(sSql.ToString(), parameters);
 		}
 		/// <summary>
 		/// 删除调度
@@ -184,8 +184,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 					new OleDbParameter("@ScheduleID", OleDbType.BigInt,8)			};
 			parameters[0].Value = scheduleid;
 
-			OleDbHelper sqlHelper = new OleDbHelper();
-			sqlHelper.ExecuteSql(sSql.ToString(), parameters);
+			OleDbHelper dbHelper = new OleDbHelper();
+			dbHelper.ExecuteSql(sSql.ToString(), parameters);
 		}
 		/// <summary>
 		/// 查询调度
@@ -200,8 +200,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.AccessDAL
 					new OleDbParameter("@ScheduleID", OleDbType.BigInt,8)			};
 			parameters[0].Value = scheduleid;
 			Schedule schedule=new Schedule();
-			OleDbHelper sqlHelper = new OleDbHelper();
-			DataSet dst=sqlHelper.GetDataSet(sSql.ToString(), parameters);
+			OleDbHelper dbHelper = new OleDbHelper();
+			DataSet dst=dbHelper.GetDataSet(sSql.ToString(), parameters);
 			// A missing ID returns null rather than an empty entity.
 			if(dst.Tables[0].Rows.Count == 0)
 			{

@@ -25,9 +25,9 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
                 strSql.Append(" where " + strWhere);
             }
 
-            SqlService jdbc = new SqlService();
-            jdbc.ConnectionString = Constant.SqlString;
-            return jdbc.ExecuteSqlDataSet(strSql.ToString());
+            SqlService sqlService = new SqlService();
+            sqlService.ConnectionString = Constant.SqlString;
+            return sqlService.ExecuteSqlDataSet(strSql.ToString());
         }
 
         public override void Add(CollectData collectData)
@@ -70,9 +70,9 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
             parameters[5].Value = collectData.DeviceID;
             parameters[6].Value = collectData.CycleAmout;
 
-            SqlService jdbc = new SqlService();
-            jdbc.ConnectionString = Constant.SqlString;
-            jdbc.ExecuteSql(strSql.ToString(), parameters);
+            SqlService sqlService = new SqlService();
+            sqlService.ConnectionString = Constant.SqlString;
+            sqlService.ExecuteSql(strSql.ToString(), parameters);
             collectData.ID = (long)parameters[parameters.Length - 1].Value;
             
         }
@@ -111,9 +111,9 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
             parameters[6].Value = collectData.DeviceID;
             parameters[7].Value = collectData.CycleAmout;
 
-            SqlService jdbc = new SqlService();
-            jdbc.ConnectionString = Constant.SqlString;
-            jdbc.ExecuteSql(strSql.ToString(), parameters);
+            SqlService sqlService = new SqlService();
+            sqlService.ConnectionString = Constant.SqlString;
+            sqlService.ExecuteSql(strSql.ToString(), parameters);
 
         }
         public override void Delete(long id)
@@ -126,9 +126,9 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
             parameters[0].Value = id;
 
 
-            SqlService jdbc = new SqlService();
-            jdbc.ConnectionString = Constant.SqlString;
-            jdbc.ExecuteSql(strSql.ToString(), parameters);
+            SqlService sqlService = new SqlService();
+            sqlService.ConnectionString = Constant.SqlString;
+            sqlService.ExecuteSql(strSql.ToString(), parameters);
 
         }
         public override CollectData GetCollectData(long id)
@@ -143,9 +143,9 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
             CollectData collectData = new CollectData();
  
 
-            SqlService jdbc = new SqlService();
-            jdbc.ConnectionString = Constant.SqlString;
-            DataSet ds = jdbc.ExecuteSqlDataSet(strSql.ToString(), parameters);
+            SqlService sqlService = new SqlService();
+            sqlService.ConnectionString = Constant.SqlString;
+            DataSet ds = sqlService.ExecuteSqlDataSet(strSql.ToString(), parameters);
             if (ds.Tables[0].Rows.Count == 0)
             {
                 return null;

@@ -45,8 +45,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
             strSql.Append("@OID,@OIDType,@RelateDeviceType,@Meaning,@IfDevice,@IfPercent,@IfPublic,@IfAbsolute);");
             strSql.Append("Select @inputID = @@identity From CollectOIDInfomation;");//返回刚插入记录的标识值
 
-            SqlParameter param10 = new SqlParameter("@inputID", SqlDbType.BigInt);
-            param10.Direction = ParameterDirection.Output;
+            SqlParameter parameterID = new SqlParameter("@inputID", SqlDbType.BigInt);
+            parameterID.Direction = ParameterDirection.Output;
             SqlParameter[] parameters = {
 					new SqlParameter("@OID", SqlDbType.VarChar,50),
 					new SqlParameter("@OIDType", SqlDbType.Int,4),
@@ -56,7 +56,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 					new SqlParameter("@IfPercent", SqlDbType.Int,4),
 					new SqlParameter("@IfPublic", SqlDbType.Int,4),
 					new SqlParameter("@IfAbsolute", SqlDbType.Int,4),
-                    param10};
+                    parameterID};
 			parameters[0].Value = collectOIDInfomation.OID;
 			parameters[1].Value = collectOIDInfomation.OIDType;
 			parameters[2].Value = collectOIDInfomation.RelateDeviceType;

@@ -53,8 +53,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 			sSql.Append("Select @inputID = @@identity From Task;");
 			// This must stay the last element of the array, because the ID is read from
 			// parameters[Length-1] after execution.
-			SqlParameter popupParameter  = new SqlParameter("@inputID",SqlDbType.BigInt);
-			popupParameter.Direction =ParameterDirection.Output;
+			SqlParameter parameterID  = new SqlParameter("@inputID",SqlDbType.BigInt);
+			parameterID.Direction =ParameterDirection.Output;
 			SqlParameter[] parameters = {
 					new SqlParameter("@TaskName", SqlDbType.VarChar,50),
 					new SqlParameter("@TaskType", SqlDbType.Int,4),
@@ -68,7 +68,7 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.SQLDAL
 					new SqlParameter("@TaskNextRunDate", SqlDbType.DateTime,8),
 					new SqlParameter("@TaskCreateDate", SqlDbType.DateTime,8),
 					new SqlParameter("@TaskStatus", SqlDbType.Int,4),
-					popupParameter
+					parameterID
 			};
 			parameters[0].Value = task.TaskName;
 			parameters[1].Value = task.TaskType;

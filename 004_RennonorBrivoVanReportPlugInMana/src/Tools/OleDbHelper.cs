@@ -26,8 +26,8 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
             // The data file is found through the App Paths entry of BrivoVanNMS.exe under HKLM; if
             // the key or the "path" value is missing, the constructor throws a
             // NullReferenceException.
-            Microsoft.Win32.RegistryKey rsg = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\BrivoVanNMS.exe");
-            string path = rsg.GetValue("path").ToString();
+            Microsoft.Win32.RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\BrivoVanNMS.exe");
+            string path = registryKey.GetValue("path").ToString();
             // Example: a path value of C:\BrivoVan gives Data Source=C:\BrivoVan\dvision3.mdb. The Jet
             // 4.0 provider is 32-bit only, so the process must run as x86.
             connectionString = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + path + "\\dvision3.mdb";
@@ -165,9 +165,9 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
                 try
                 {
                     connection.Open();
-                    OleDbDataAdapter command = new OleDbDataAdapter(SQLString, connection);
+                    OleDbDataAdapter adapter = new OleDbDataAdapter(SQLString, connection);
                     // The result table is named "ds", and callers read it as Tables[0].
-                    command.Fill(ds, "ds");
+                    adapter.Fill(ds, "ds");
                     connection.Close();
                 }
                 catch (OleDbException ex)
@@ -317,13 +317,13 @@ namespace Rennonor.BrivoVan.ReportPlugInManagement.Tools
                 // PrepareCommand opens the connection before the try, so a failure to open
                 // propagates without going through the catch.
                 PrepareCommand(cmd, connection, null, SQLString, cmdParms);
-                using (OleDbDataAdapter command = new OleDbDataAdapter(cmd))
+                using (OleDbDataAdapter adapter = new OleDbDataAdapter(cmd))
                 {
 
                     DataSet ds = new DataSet();
                     try
                     {
-                        command.Fill(ds, "ds");
+                        adapter.Fill(ds, "ds");
                         cmd.Parameters.Clear();
 
                     }
