@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using System.Data.OleDb;
-using System.Data.SqlTypes;
 using Rennonor.BrivoVan.ReportPlugInManagement.Engine;
 using Rennonor.BrivoVan.ReportPlugInManagement.Tools;
 using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
