@@ -16,7 +16,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 {
     /// <summary>
     /// Windows service that polls the task table on each timer tick, starts tasks that are due and
-    /// stops those the database marks Complete.
+    /// stops those the database marks Stop.
     /// </summary>
     public class CollectorService : ServiceBase
     {
@@ -101,8 +101,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
         {
             // If the report database check fails, the whole pass is skipped, including the refresh
             // and the cleanup of completed tasks.
-            bool flag = JudgeReportPlugin.JudgeReportDatabase();
-            if (!flag) return;
+            if (!JudgeReportPlugin.JudgeReportDatabase()) return;
 
             #region 更新定制报告调度
             UpdateBrivoVanScheduleBatchTask();
@@ -195,10 +194,11 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                                     else if (task.TaskNextRunDate <= DateTime.Now)
                                     {
                                         dt = ScheduleManage.GetNextRunDate(schedule, task.TaskNextRunDate);
-                                        // Skips occurrences missed while the service was down, so
-                                        // only the latest one runs. For an hourly schedule with a
-                                        // next run at 08:00 and a pass at 10:30, the start is
-                                        // 10:00 and the next run is 11:00.
+                                        // GetNextRunDate already returns a date after now, so after
+                                        // a downtime the start is the first missed run. For a daily
+                                        // schedule with a next run on Monday 08:00 and a pass on
+                                        // Wednesday 10:30, the start is Monday 08:00 and the next
+                                        // run Thursday 08:00.
                                         while (dt <= DateTime.Now)
                                         {
                                             task.TaskNextRunDate = dt;
@@ -308,7 +308,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                                     JobTask.TaskMemo = flagTimeOut.ToString();
                                 }
                                 // Listed before Work, so if Work throws the task stays listed and
-                                // is not restarted until its row reaches Complete.
+                                // is not restarted until its row reaches Stop.
                                 serviceTaskList.Add(taskID, JobTask);
                                 JobTask.Work();
                                 
@@ -325,7 +325,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 if (this.serviceTaskList != null && this.serviceTaskList.Count > 0)
                 {
                     // A listed task is only stopped and removed once its database row has status
-                    // Complete.
+                    // Stop.
                     DataSet dsNew = taskDAO.GetDataSet(" TaskStatus = " + (int)EnumTaskStatus.Stop);
                     DataTable dtNewAllTask = dsNew.Tables[0];
                     // IDs are collected first because removing from the Hashtable inside the
@@ -339,7 +339,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                         AbstractTask task = (AbstractTask)de.Value;
 
                         DataRow[] drTemp = dtNewAllTask.Select("TaskID = " + taskID);
-                        // Requires exactly one Complete row for the ID.
+                        // Requires exactly one Stop row for the ID.
                         if (drTemp.Length == 1)
                         {
                             task.Stop();
