@@ -3,6 +3,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.Engine;
 using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 using System.Data;
 using Rennonor.BrivoVan.ReportPlugInManagement.Event;
+using Rennonor.BrivoVan.ReportPlugInManagement.Tools;
 namespace Rennonor.BrivoVan.ReportCollectorService
 {
     /// <summary>
@@ -19,19 +20,17 @@ namespace Rennonor.BrivoVan.ReportCollectorService
             {
                 DataFactory df = DataFactory.CreateFactory();
                 TaskDAO tDao = df.GetTaskDAO();
-                ScheduleDAO sDao = df.GetScheduleDAO();
                 CollectorGroupDAO cgDao = df.GetCollectorGroupDAO();
                 CollectorDAO cDao = df.GetCollectorDAO();
                 ReportPlugInManagement.DataEntity.Task task = tDao.GetTask(_TaskID);
-                long taskID = _TaskID;
                 long cGroupID = task.CollectorGroupID;
                 DataSet ds = cDao.GetDataSet(" CollectorGroupID = " + cGroupID);
                 // Takes the first matching row only; an empty group throws here, and the catch
                 // below logs it.
-                long colectorID = System.Convert.ToInt64(ds.Tables[0].Rows[0]["CollectorID"]);
+                long collectorID = System.Convert.ToInt64(ds.Tables[0].Rows[0]["CollectorID"]);
                 ReportPlugInManagement.DataEntity.CollectorGroup cg = cgDao.GetCollectorGroup(cGroupID);
-                ReportPlugInManagement.DataEntity.Collector collector = cDao.GetCollector(colectorID);
-                collector.CollectorStatus = 1;
+                ReportPlugInManagement.DataEntity.Collector collector = cDao.GetCollector(collectorID);
+                collector.CollectorStatus = (int)EnumCollectorStatus.Running;
                 // An empty memo counts as a new run, so the cycle number goes up; otherwise the
                 // current cycle is kept.
                 if (TaskMemo.Length <= 0)
@@ -45,7 +44,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 }
                 cDao.Update(collector);
                 // SNMP port 161, 2000 ms timeout and one retry are fixed for every collector.
-                collectorThread = new CollectorThread(collector, cg.Duration, taskID, 161, 2000, 1);
+                collectorThread = new CollectorThread(collector, cg.Duration, _TaskID, 161, 2000, 1);
                 collectorThread.start();
                 // The thread starts with RunFlag true, so Status is normally "True" right after
                 // start.

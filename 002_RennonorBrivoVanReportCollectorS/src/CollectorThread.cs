@@ -6,6 +6,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.DataEntity;
 using System.Collections;
 using Rennonor.BrivoVan.ReportPlugInManagement.Event;
 using Rennonor.BrivoVan.ReportPlugInManagement.Cache;
+using Rennonor.BrivoVan.ReportPlugInManagement.Tools;
 namespace Rennonor.BrivoVan.ReportCollectorService
 {
     /// <summary>
@@ -26,13 +27,13 @@ namespace Rennonor.BrivoVan.ReportCollectorService
         private long _Duration;
         private long _TaskID;
 
-        public CollectorThread(Collector collector, long Duration, long taskID, int port, int timeout, int retry)
+        public CollectorThread(Collector collector, long duration, long taskID, int port, int timeout, int retry)
         {
             _Collector = collector;
             _Port = port;
             _Timeout = timeout;
             _Retry = retry;
-            _Duration = Duration;
+            _Duration = duration;
             _TaskID = taskID;
         }
 
@@ -55,7 +56,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 TaskDAO tDao = df.GetTaskDAO();
                 ReportPlugInManagement.DataEntity.Task task = tDao.GetTask(_TaskID);
                 startTime = task.TaskStartDate;
-                DataTable deviceTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(SystemCacheKey.Interface1Key);
+                DataTable deviceTable = (DataTable)SystemCache.Get(SystemCacheKey.Interface1Key);
                 DataRow[] drrs = deviceTable.Select("DeviceID = " + _Collector.DeviceID);
                 if (drrs.Length > 0)
                 {
@@ -77,7 +78,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 CollectOIDThresholdDAO cDao = df.GetCollectOIDThresholdDAO();
                 DataSet ds = cDao.GetDataSet("CollectorID = " + _Collector.CollectorID);
                 int dsCount = ds.Tables[0].Rows.Count;
-                DataTable oidTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(ReportPlugInManagement.Cache.SystemCacheKey.CollectOIDInfomationKey);
+                DataTable oidTable = (DataTable)SystemCache.Get(SystemCacheKey.CollectOIDInfomationKey);
                 for (int i = 0; i < dsCount; i++)
                 {
                     long oidID = System.Convert.ToInt64(ds.Tables[0].Rows[i]["OIDID"]);
@@ -121,9 +122,9 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 IpAddress agent = new IpAddress(_IpAddress);
                 Pdu pdu = new Pdu(PduType.Get);
                 // The PDU is built once; later changes to _OidList do not reach it.
-                foreach (DictionaryEntry ds in _OidList)
+                foreach (DictionaryEntry de in _OidList)
                 {
-                    pdu.VbList.Add(ds.Key.ToString());
+                    pdu.VbList.Add(de.Key.ToString());
                 }
 
                 while (_RunFlag)
@@ -138,19 +139,19 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                         TaskDAO tDao = df.GetTaskDAO();
                         CollectorDAO colDao = df.GetCollectorDAO();
                         ReportPlugInManagement.DataEntity.Task task = tDao.GetTask(_TaskID);
-                        task.TaskStatus = 2;
+                        task.TaskStatus = (int)EnumTaskStatus.Stop;
                         tDao.Update(task);
-                        _Collector.CollectorStatus = 2;
+                        _Collector.CollectorStatus = (int)EnumCollectorStatus.Stop;
                         colDao.Update(_Collector);
                         break;
                     }
 
                     // Writes status 1 back only when it has changed, which avoids an update on
                     // every cycle.
-                    if (_Collector.CollectorStatus != 1)
+                    if (_Collector.CollectorStatus != (int)EnumCollectorStatus.Running)
                     {
                         CollectorDAO colDao = df.GetCollectorDAO();
-                        _Collector.CollectorStatus = 1;
+                        _Collector.CollectorStatus = (int)EnumCollectorStatus.Running;
                         colDao.Update(_Collector);
                     }
                     UdpTarget target = null;
@@ -172,10 +173,10 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                             else
                             {
 
-                                DataTable tempTable = (DataTable)Rennonor.BrivoVan.ReportPlugInManagement.Cache.SystemCache.Get(SystemCacheKey.CollectOIDInfomationKey);
+                                DataTable tempTable = (DataTable)SystemCache.Get(SystemCacheKey.CollectOIDInfomationKey);
                                 for (int i = 0; i < result.Pdu.VbList.Count; i++)
                                 {
-                                    Rennonor.BrivoVan.ReportPlugInManagement.DataEntity.CollectData cd = new ReportPlugInManagement.DataEntity.CollectData();
+                                    CollectData cd = new CollectData();
                                     cd.CollectorID = _Collector.CollectorID;
                                     // Every value has to parse as a float; a text value throws and
                                     // the remaining bindings of that reply are lost.
