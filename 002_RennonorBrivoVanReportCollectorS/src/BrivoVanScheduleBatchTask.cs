@@ -21,7 +21,6 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 			{
 				DataFactory factory=DataFactory.CreateFactory();
 				TaskDAO taskDAO=factory.GetTaskDAO();
-				ScheduleDAO scheduleDAO=factory.GetScheduleDAO();
 
 				Task t=taskDAO.GetTask(_TaskID);				
 

@@ -44,11 +44,11 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 string applicationPara = task.ApplicationPara;
                 // Stop before the send ends the run without sending.
                 if (!_RunFlag) return;
-                Socket sc = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                IPEndPoint iep = new IPEndPoint(_IpAddress, _Port);
+                Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                IPEndPoint serverEndPoint = new IPEndPoint(_IpAddress, _Port);
                 try
                 {
-                    sc.Connect(iep);
+                    socket.Connect(serverEndPoint);
                     string protocol = "<protocol-key>";
                     string endFlag = "101  101  ";
                     byte[] sData;
@@ -58,15 +58,15 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                     char action = System.Convert.ToChar(0x01);
                     // The payload length travels as a single character, and Latin-1 encodes each
                     // character up to 255 as one byte; for 300 the character becomes '?'.
-                    char l = System.Convert.ToChar(applicationPara.Length);
+                    char length = System.Convert.ToChar(applicationPara.Length);
                     // Message layout: endFlag, then the action byte 0x01, then the length
                     // character, then the parameter text.
-                    string data = endFlag + action + l + applicationPara;
+                    string data = endFlag + action + length + applicationPara;
                     sData = Crypt.EnCrypt(System.Text.Encoding.GetEncoding(28591).GetBytes(data), key);
-                    sc.Send(sData);
+                    socket.Send(sData);
                     // Only one Receive is made, reading at most 1024 bytes, and the reply is not
                     // parsed.
-                    int rCount = sc.Receive(rData);
+                    socket.Receive(rData);
                 }
                 catch (SocketException se)
                 {
@@ -78,9 +78,9 @@ namespace Rennonor.BrivoVan.ReportCollectorService
                 finally
                 {
                     // Shutdown runs only on a connected socket, because it throws on an unconnected one.
-                    if (sc.Connected)
-                        sc.Shutdown(SocketShutdown.Both);
-                    sc.Close();
+                    if (socket.Connected)
+                        socket.Shutdown(SocketShutdown.Both);
+                    socket.Close();
                 }
             }
             catch (Exception ex)

@@ -40,7 +40,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 				DataFactory factory=DataFactory.CreateFactory();
 				TaskDAO taskDAO=factory.GetTaskDAO();
 				// Only task rows with TaskType 1 are collected into the batch message.
-				DataSet taskDs=taskDAO.GetDataSet(" TaskType ="+1);
+				DataSet taskDs=taskDAO.GetDataSet(" TaskType ="+(int)EnumTaskType.BrivoVanScheduleBatch);
 				// With no matching rows, the run ends without opening a connection.
 				if(taskDs==null||taskDs.Tables[0].Rows.Count==0)
 				{
@@ -73,7 +73,7 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
 					byte[] buffer=new byte[1024];
 					// The reply is read once, up to 1024 bytes, and its content is not inspected.
-					int recLength=socket.Receive(buffer);
+					socket.Receive(buffer);
 				}
 				catch(SocketException se)
 				{

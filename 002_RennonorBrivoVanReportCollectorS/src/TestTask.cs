@@ -4,8 +4,7 @@ using Rennonor.BrivoVan.ReportPlugInManagement.Event;
 namespace Rennonor.BrivoVan.ReportCollectorService
 {
     /// <summary>
-    /// Loads the task and starts TestThread on a separate thread; the DAOs here are created but not
-    /// used.
+    /// Loads the task, which it does not use, and starts TestThread on a separate thread.
     /// </summary>
     public class TestTask : AbstractTask
     {
@@ -17,9 +16,6 @@ namespace Rennonor.BrivoVan.ReportCollectorService
 
             DataFactory df = DataFactory.CreateFactory();
             TaskDAO tDao = df.GetTaskDAO();
-            ScheduleDAO sDao = df.GetScheduleDAO();
-            CollectorGroupDAO cgDao = df.GetCollectorGroupDAO();
-            CollectorDAO cDao = df.GetCollectorDAO();
             ReportPlugInManagement.DataEntity.Task task = tDao.GetTask(_TaskID);
             testThread = new TestThread();
             Thread t = new Thread(testThread.run);
