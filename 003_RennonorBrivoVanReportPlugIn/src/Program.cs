@@ -25,42 +25,42 @@ namespace Rennonor.BrivoVan.ReportPlugIn
                     Console.WriteLine(args.Length);
                     // The first keyword that matches wins, so the order of these checks decides
                     // which window opens.
-                    if (CheckArgs0(args, EnumCommandArgs.CollectorConfig))
+                    if (CheckFirstArg(args, EnumCommandArgs.CollectorConfig))
                     {
-                        Config.CollectorConfig c = new Rennonor.BrivoVan.ReportPlugIn.Config.CollectorConfig();
-                        Application.Run(c);
+                        Config.CollectorConfig collectorConfig = new Config.CollectorConfig();
+                        Application.Run(collectorConfig);
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.StartupCollector))
+                    else if (CheckFirstArg(args, EnumCommandArgs.StartupCollector))
                     {
-                        Run.StartupCollector d = new Rennonor.BrivoVan.ReportPlugIn.Run.StartupCollector();
-                        Application.Run(d);
+                        Run.StartupCollector startupCollector = new Run.StartupCollector();
+                        Application.Run(startupCollector);
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.CollectorReport))
+                    else if (CheckFirstArg(args, EnumCommandArgs.CollectorReport))
                     {
-                        Report.CollectorReport e = new Rennonor.BrivoVan.ReportPlugIn.Report.CollectorReport();
-                        Application.Run(e);
+                        Report.CollectorReport collectorReport = new Report.CollectorReport();
+                        Application.Run(collectorReport);
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.ScheduleManage))
+                    else if (CheckFirstArg(args, EnumCommandArgs.ScheduleManage))
                     {
-                        Schedule.ScheduleList f = new Rennonor.BrivoVan.ReportPlugIn.Schedule.ScheduleList();
-                        Application.Run(f);
+                        Schedule.ScheduleList scheduleList = new Schedule.ScheduleList();
+                        Application.Run(scheduleList);
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.CPUUtilization))
+                    else if (CheckFirstArg(args, EnumCommandArgs.CPUUtilization))
                     {
-                        Template.CPUUtilization g = new Rennonor.BrivoVan.ReportPlugIn.Template.CPUUtilization();
-                        Application.Run(g);
+                        Template.CPUUtilization cpuUtilization = new Template.CPUUtilization();
+                        Application.Run(cpuUtilization);
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.MemoryUtilization))
+                    else if (CheckFirstArg(args, EnumCommandArgs.MemoryUtilization))
                     {
-                        Template.MemoryUtilization h = new Rennonor.BrivoVan.ReportPlugIn.Template.MemoryUtilization();
-                        Application.Run(h);
+                        Template.MemoryUtilization memoryUtilization = new Template.MemoryUtilization();
+                        Application.Run(memoryUtilization);
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.PortUtilization))
+                    else if (CheckFirstArg(args, EnumCommandArgs.PortUtilization))
                     {
-                        Template.PortUtilization i = new Rennonor.BrivoVan.ReportPlugIn.Template.PortUtilization();
-                        Application.Run(i);
+                        Template.PortUtilization portUtilization = new Template.PortUtilization();
+                        Application.Run(portUtilization);
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.ScheduleConfig))
+                    else if (CheckFirstArg(args, EnumCommandArgs.ScheduleConfig))
                     {
                         // Needs the keyword, a path and its parameters. With fewer than three
                         // arguments no window opens and the process exits without any message.
@@ -76,19 +76,19 @@ namespace Rennonor.BrivoVan.ReportPlugIn
                             // nothing.
                             if (CheckArgs(args[1], EnumCommandArgs.BrivoVanScheduleBatch))
                             {
-                                Config.ScheduleConfig1 j = new Rennonor.BrivoVan.ReportPlugIn.Config.ScheduleConfig1();
-                                j.TaskType = EnumTaskType.BrivoVanScheduleBatch;
-                                j.ApplicationName = AppName;
-                                j.ApplicationPath = AppPath;
-                                j.ApplicationPara = AppPara;
-                                Application.Run(j);
+                                Config.ScheduleConfig1 scheduleConfig = new Config.ScheduleConfig1();
+                                scheduleConfig.TaskType = EnumTaskType.BrivoVanScheduleBatch;
+                                scheduleConfig.ApplicationName = AppName;
+                                scheduleConfig.ApplicationPath = AppPath;
+                                scheduleConfig.ApplicationPara = AppPara;
+                                Application.Run(scheduleConfig);
                             }
                         }
                     }
-                    else if (CheckArgs0(args, EnumCommandArgs.Inventory))
+                    else if (CheckFirstArg(args, EnumCommandArgs.Inventory))
                     {
-                        Report.DeviceReport o = new Rennonor.BrivoVan.ReportPlugIn.Report.DeviceReport();
-                        Application.Run(o);
+                        Report.DeviceReport deviceReport = new Report.DeviceReport();
+                        Application.Run(deviceReport);
                     }
                     else
                     {
@@ -111,16 +111,16 @@ namespace Rennonor.BrivoVan.ReportPlugIn
                 EventManage.WriteLog(EnumEventType.Runtime, EnumEventSeverity.Information, "Rennonor.BrivoVan.ReportPlugIn.Program.Main()", e.Message + e.StackTrace);
             }
         }
-        private static Boolean CheckArgs0(String[] args, EnumCommandArgs enumCommandArgs)
+        private static Boolean CheckFirstArg(String[] args, EnumCommandArgs enumCommandArgs)
         {
             // Only the text after the last "/" is compared, so "/CollectorConfig" and
             // "CollectorConfig" both match. The comparison ignores case because both sides are
             // upper-cased.
             return args[0].ToUpper().Substring(args[0].LastIndexOf("/") + 1).Equals(enumCommandArgs.ToString().ToUpper());
         }
-        private static Boolean CheckArgs(String args, EnumCommandArgs enumCommandArgs)
+        private static Boolean CheckArgs(String arg, EnumCommandArgs enumCommandArgs)
         {
-            return args.ToUpper().Substring(args.LastIndexOf("/") + 1).Equals(enumCommandArgs.ToString().ToUpper());
+            return arg.ToUpper().Substring(arg.LastIndexOf("/") + 1).Equals(enumCommandArgs.ToString().ToUpper());
         }
     }
 }
