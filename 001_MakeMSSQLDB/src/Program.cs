@@ -37,49 +37,48 @@ namespace MakeMSSQLDB
               + " /iDBCreate.sql ";
                 string sqlServerName = args[0].Substring(3);
 
-                XmlDocument xmlDocumet = new XmlDocument();
+                XmlDocument plugInConfig = new XmlDocument();
                 if (File.Exists("ReportPlugIn.exe.config"))
                 {
-                    xmlDocumet.Load("ReportPlugIn.exe.config");
-                    XmlNode xnodeConfiguration = xmlDocumet.SelectSingleNode("configuration//appSettings");
-                    if (xnodeConfiguration != null)
+                    plugInConfig.Load("ReportPlugIn.exe.config");
+                    XmlNode appSettings = plugInConfig.SelectSingleNode("configuration//appSettings");
+                    if (appSettings != null)
                     {
-                        XmlNodeList xmlAppSettingList = xnodeConfiguration.ChildNodes;
+                        XmlNodeList settingList = appSettings.ChildNodes;
                         // Comment nodes are skipped because they carry no key attribute. Only the
                         // first key containing SqlServerString, in any case, is rewritten.
-                        foreach (XmlNode snode in xmlAppSettingList)
-                            if (snode.Name != "#comment" && CheckString(snode.Attributes["key"].Value, "SqlServerString"))
+                        foreach (XmlNode setting in settingList)
+                            if (setting.Name != "#comment" && CheckString(setting.Attributes["key"].Value, "SqlServerString"))
                             {
-                                snode.Attributes["value"].Value = "Server=" + sqlServerName + ";Database=Dvision3;User ID=dvision;Password=YOUR_PASSWORD;";
+                                setting.Attributes["value"].Value = "Server=" + sqlServerName + ";Database=Dvision3;User ID=dvision;Password=YOUR_PASSWORD;";
                                 break;
                             }
                     }
-                    xmlDocumet.Save("ReportPlugIn.exe.config");
+                    plugInConfig.Save("ReportPlugIn.exe.config");
                 }
                 if (File.Exists("ReportCollectorService.exe.config"))
                 {
-                    XmlDocument xmlDocumet1 = new XmlDocument();
-                    xmlDocumet1.Load("ReportCollectorService.exe.config");
-                    XmlNode xnodeConfiguration = xmlDocumet1.SelectSingleNode("configuration//appSettings");
-                    if (xnodeConfiguration != null)
+                    XmlDocument serviceConfig = new XmlDocument();
+                    serviceConfig.Load("ReportCollectorService.exe.config");
+                    XmlNode appSettings = serviceConfig.SelectSingleNode("configuration//appSettings");
+                    if (appSettings != null)
                     {
-                        XmlNodeList xmlAppSettingList = xnodeConfiguration.ChildNodes;
-                        foreach (XmlNode snode in xmlAppSettingList)
-                            if (snode.Name != "#comment" && CheckString(snode.Attributes["key"].Value, "SqlServerString"))
+                        XmlNodeList settingList = appSettings.ChildNodes;
+                        foreach (XmlNode setting in settingList)
+                            if (setting.Name != "#comment" && CheckString(setting.Attributes["key"].Value, "SqlServerString"))
                             {
-                                snode.Attributes["value"].Value = "Server=" + sqlServerName + ";Database=Dvision3;User ID=dvision;Password=YOUR_PASSWORD;";
+                                setting.Attributes["value"].Value = "Server=" + sqlServerName + ";Database=Dvision3;User ID=dvision;Password=YOUR_PASSWORD;";
                                 break;
                             }
                     }
-                    xmlDocumet1.Save("ReportCollectorService.exe.config");
+                    serviceConfig.Save("ReportCollectorService.exe.config");
                 } 
             }
 
 
             // Creation is skipped when the Collector table can already be queried, so existing
             // data is not overwritten.
-            bool checkDatabaseChanged = CheckDatabaseChanged(strConnection);
-            if (checkDatabaseChanged)
+            if (CheckDatabaseChanged(strConnection))
             {
                 Console.Write("another application has changed the database;");
                 return;
@@ -120,8 +119,7 @@ namespace MakeMSSQLDB
             }
             catch (System.Exception ex)
             {
-                string errorMsg = ex.Message + ex.StackTrace;
-                Console.Write(errorMsg);
+                Console.Write(ex.Message + ex.StackTrace);
                 // Any failure, such as no connection or a missing table, counts as unchanged and
                 // lets creation go ahead.
                 change = false;
@@ -130,13 +128,13 @@ namespace MakeMSSQLDB
         }
         private static bool CheckString(string checkString, string compareClause)
         {
-            bool outString = false;
+            bool result = false;
             // Case-insensitive substring test. An empty compareClause matches every string.
             if (checkString.ToLower().IndexOf(compareClause.ToLower()) >= 0)
             {
-                outString = true;
+                result = true;
             }
-            return outString;
+            return result;
         }
       
         private  void RunMakeDB(string execString)
@@ -171,7 +169,7 @@ namespace MakeMSSQLDB
             {
                 p.Start();
                 // Standard error is read alongside, so neither pipe fills up and blocks the child.
-                System.Threading.Tasks.Task<string> strError = p.StandardError.ReadToEndAsync();
+                System.Threading.Tasks.Task<string> errorRead = p.StandardError.ReadToEndAsync();
                 // The exit line lets cmd terminate, so ReadToEnd returns. Reading before
                 // WaitForExit keeps a full output pipe from blocking the child.
                 p.StandardInput.WriteLine(commandText);
@@ -179,8 +177,8 @@ namespace MakeMSSQLDB
                 strOutput = p.StandardOutput.ReadToEnd();
                 // What the command writes to standard error is a failure: it joins the output
                 // behind "command failed:", so it is printed and checked with it.
-                if (strError.Result.Length > 0)
-                    strOutput += "command failed: " + strError.Result;
+                if (errorRead.Result.Length > 0)
+                    strOutput += "command failed: " + errorRead.Result;
                 p.WaitForExit();
                 p.Close();
             }
